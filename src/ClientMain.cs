@@ -23,7 +23,7 @@ using Game.Data;
 /// </summary>
 public class ClientMain : Singleton<ClientMain>
 {
-    private EnumGameModeType m_eGameModeType = EnumGameModeType.Invalid;
+    private EnumGameModeType m_eGameModeType = EnumGameModeType.EnumGameMode_None;
     public EnumGameModeType GameMode { get { return m_eGameModeType; } }
 
 
@@ -55,11 +55,11 @@ public class ClientMain : Singleton<ClientMain>
             bool res = TutorialManager.singleton.IsTutorialFinished;
             if (!res)
             {
-                GameLogicManager.singleton.StartMode(EnumGameModeType.Guide);
+                GameLogicManager.singleton.StartMode(EnumGameModeType.EnumGameMode_Tutorial);
             }
             else
             {
-                GameStateManager.singleton.ChangeGameState(EnumGameState.Home);
+                GameStateManager.singleton.ChangeGameState(EnumGameState.gs_login);
             }
         }
         else
@@ -121,7 +121,7 @@ public class ClientMain : Singleton<ClientMain>
         yield return new WaitForSeconds(.8f);
         // This goes straight to GameStateManager. Calling ChangeGameState here would start this
         // coroutine again.
-        GameStateManager.singleton.ChangeGameState(EnumGameState.ChooseResult);
+        GameStateManager.singleton.ChangeGameState(EnumGameState.gs_gameend);
     }
 
     public void FixedUpdate()
@@ -274,10 +274,10 @@ public class ClientMain : Singleton<ClientMain>
         {
             // ChooseResult is not applied at once. The coroutine plays the row animation and then
             // switches state.
-            if (eGameState.Equals(EnumGameState.ChooseResult))
+            if (eGameState.Equals(EnumGameState.gs_gameend))
             {
                 UnityGameEntry.Instance.StartCoroutine(DelayShowGameOver());
-                if (GameLogicManager.singleton.GameMode == EnumGameModeType.Main)
+                if (GameLogicManager.singleton.GameMode == EnumGameModeType.EnumGameMode_Classic)
                 {
                     // The game-over flag is set only in Main mode.
                     UserOptions.Singleton.IsLastGameOver = true;
@@ -300,15 +300,15 @@ public class ClientMain : Singleton<ClientMain>
     public void SaveData()
     {
         //普通关卡 保存
-        if (GameLogicManager.singleton.GameMode == EnumGameModeType.Main
-        && GameStateManager.singleton.EGameState == EnumGameState.InGame)
+        if (GameLogicManager.singleton.GameMode == EnumGameModeType.EnumGameMode_Classic
+        && GameStateManager.singleton.EGameState == EnumGameState.gs_main)
         {
             GameSaveMgr.Singleton.SaveData(false, false);
         }
 
         //神话关卡 保存
-        if (GameLogicManager.singleton.GameMode == EnumGameModeType.Challenge
-        && GameStateManager.singleton.EGameState == EnumGameState.InGame)
+        if (GameLogicManager.singleton.GameMode == EnumGameModeType.EnumGameMode_SetpLimit
+        && GameStateManager.singleton.EGameState == EnumGameState.gs_main)
         {
             GameSaveMgr.Singleton.SaveData(false, true);
         }

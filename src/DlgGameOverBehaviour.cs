@@ -1,6 +1,5 @@
 using UnityEngine;
 using Client.UI.UICommon;
-using Client.UI.Simulator;
 /// <summary>
 /// Binds the game-over popup's widgets by path once per Init. Every field ends non-null: a missing
 /// path is logged and replaced by a factory-made placeholder, so callers never need a null check,

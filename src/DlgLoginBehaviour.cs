@@ -1,6 +1,5 @@
 using UnityEngine;
 using Client.UI.UICommon;
-using Client.UI.Simulator;
 /// <summary>
 /// Binds the main menu's widgets: mode entries, gold, sound, language and the code button. Every
 /// field ends non-null, with a logged placeholder for any path that fails to resolve or cast.

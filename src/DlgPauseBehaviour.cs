@@ -1,6 +1,5 @@
 using UnityEngine;
 using Client.UI.UICommon;
-using Client.UI.Simulator;
 /// <summary>
 /// Binds the pause menu: resume, restart, home, sound and map. Every field ends non-null, with a
 /// logged placeholder for a failed path.

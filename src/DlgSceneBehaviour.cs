@@ -1,6 +1,5 @@
 using UnityEngine;
 using Client.UI.UICommon;
-using Client.UI.Simulator;
 /// <summary>
 /// Binds the board scene's widgets by top-level path, with a logged placeholder for any that fails
 /// to resolve.

@@ -1,6 +1,4 @@
 using UILib.Export;
-using UI.Main;
-using UI.CommonData;
 using Client.UI;
 using Client.UI.UICommon;
 using UnityEngine;

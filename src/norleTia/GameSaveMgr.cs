@@ -89,13 +89,13 @@ namespace norleTia
             // the cached list stays empty.
             if (UserOptions.Singleton.IsLastGameOver == false)
             {
-                ReadData(EnumGameModeType.eGameModeType_ClassicGame);
+                ReadData(EnumGameModeType.EnumGameMode_Classic);
             }
         }
 
         public void RefreshStepLimitData(bool bReadTemp)
         {
-            ReadData(EnumGameModeType.eGameModeType_StepLimit, bReadTemp);
+            ReadData(EnumGameModeType.EnumGameMode_SetpLimit, bReadTemp);
         }
 
         /// <summary>
@@ -108,7 +108,7 @@ namespace norleTia
             // Path.GetDirectoryName and the StreamWriter below will throw.
             string sFilePath = string.Empty;
             List<NodeInfo> nodeStepLimiteData = new List<NodeInfo>();
-            if (GameLogicManager.singleton.GameMode == EnumGameModeType.eGameModeType_StepLimit)
+            if (GameLogicManager.singleton.GameMode == EnumGameModeType.EnumGameMode_SetpLimit)
             {
                 //限步场景
                 if (bTemp)
@@ -125,7 +125,7 @@ namespace norleTia
                 // until ReadData clears it.
                 nodeStepLimiteData = list_stepLimit_data;
             }
-            else if (GameLogicManager.singleton.GameMode == EnumGameModeType.eGameModeType_ClassicGame)
+            else if (GameLogicManager.singleton.GameMode == EnumGameModeType.EnumGameMode_Classic)
             {
                 //经典场景
                 sFilePath = string.Format("{0}/{1}", Application.persistentDataPath, cClassicSavePath);
@@ -186,12 +186,12 @@ namespace norleTia
         {
             string sFilePath = string.Empty;
             List<NodeInfo> nodeStepLimiteData = new List<NodeInfo>();
-            if (gameMode == EnumGameModeType.eGameModeType_ClassicGame)
+            if (gameMode == EnumGameModeType.EnumGameMode_Classic)
             {
                 sFilePath = string.Format("{0}/{1}", Application.persistentDataPath, cClassicSavePath);
                 nodeStepLimiteData = list_classic_data_;
             }
-            else if (gameMode == EnumGameModeType.eGameModeType_StepLimit)
+            else if (gameMode == EnumGameModeType.EnumGameMode_SetpLimit)
             {
                 if (bTemp)
                 {

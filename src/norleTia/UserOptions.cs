@@ -198,11 +198,11 @@ namespace norleTia
         {
             get
             {
-                if (GameLogicManager.singleton.GameMode == EnumGameModeType.eGameModeType_ClassicGame)
+                if (GameLogicManager.singleton.GameMode == EnumGameModeType.EnumGameMode_Classic)
                 {
                     return m_nClassicStep;
                 }
-                else if (GameLogicManager.singleton.GameMode == EnumGameModeType.eGameModeType_StepLimit)
+                else if (GameLogicManager.singleton.GameMode == EnumGameModeType.EnumGameMode_SetpLimit)
                 {
                     return m_nStepLimitStep;
                 }
@@ -211,12 +211,12 @@ namespace norleTia
             }
             set
             {
-                if (GameLogicManager.singleton.GameMode == EnumGameModeType.eGameModeType_ClassicGame)
+                if (GameLogicManager.singleton.GameMode == EnumGameModeType.EnumGameMode_Classic)
                 {
                     m_nClassicStep = value;
                     PlayerPrefs.SetInt("ClassicStep", m_nClassicStep);
                 }
-                else if (GameLogicManager.singleton.GameMode == EnumGameModeType.eGameModeType_StepLimit)
+                else if (GameLogicManager.singleton.GameMode == EnumGameModeType.EnumGameMode_SetpLimit)
                 {
                     m_nStepLimitStep = value;
                     PlayerPrefs.SetInt("StepLimitStep", m_nStepLimitStep);
@@ -371,7 +371,7 @@ namespace norleTia
         /// </summary>
         public bool IsFirstLoginEveryDay()
         {
-            if (GameLogicManager.singleton.GameMode == EnumGameModeType.eGameModeType_StepLimit)
+            if (GameLogicManager.singleton.GameMode == EnumGameModeType.EnumGameMode_SetpLimit)
             {
                 int intShare = 0;
                 // The per-day key is built from the short date string, so it depends on the

@@ -5,8 +5,6 @@ using Common;
 using Client.Common;
 using Client.Logic;
 using Client.Logic.GameMode;
-using Client.Audio;
-using DG.Tweening;
 using Client.UI;
 using Client.UI.UICommon;
 using Client.Data;

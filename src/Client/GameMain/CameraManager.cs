@@ -1,7 +1,6 @@
 using UnityEngine;
 using Common;
 using Client.Common;
-using Utility;
 using Game.Data;
 using Effect;
 

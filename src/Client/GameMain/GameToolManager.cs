@@ -115,7 +115,7 @@ namespace Client.GameMain
                 jsonObj.Add("role_id", PluginToolWrapper.singleton.GetDeviceID());
                 jsonObj.Add("osdk_user_id", PluginToolWrapper.singleton.GetDeviceID());
                 jsonObj.Add("server_id", "YOUR_SERVER_ID");
-                jsonObj.Add("price", DlgController.singleton.CalculateReSpawnPrice(EnumItemType.kToolSwitch));
+                jsonObj.Add("price", DlgController.singleton.CalculateReSpawnPrice(EnumItemType.ItemSwitchPosition));
                 jsonObj.Add("level", "1");
                 jsonObj.Add("number", "1");
                 jsonObj.Add("rs_behavior", "2");
@@ -123,7 +123,7 @@ namespace Client.GameMain
                 jsonObj.Add("item", "swicth");
                 PluginToolWrapper.singleton.BA("goodsConsume", jsonObj);
                 //友盟日志
-                PluginToolWrapper.singleton.UmengUse("swicth", 1, DlgController.singleton.CalculateReSpawnPrice(EnumItemType.kToolSwitch));
+                PluginToolWrapper.singleton.UmengUse("swicth", 1, DlgController.singleton.CalculateReSpawnPrice(EnumItemType.ItemSwitchPosition));
             }
         }
 
@@ -155,16 +155,16 @@ namespace Client.GameMain
 
                     // Payment order: a temporary item first, then an owned item, and only then
                     // gold.
-                    if (ItemManager.singleton.GetTempItemNumber((int)EnumItemType.kToolSwitch) > 0)
+                    if (ItemManager.singleton.GetTempItemNumber((int)EnumItemType.ItemSwitchPosition) > 0)
                     {
-                        ItemManager.singleton.UseTempItem((int)EnumItemType.kToolSwitch, 1);
+                        ItemManager.singleton.UseTempItem((int)EnumItemType.ItemSwitchPosition, 1);
                     }
                     else
                     {
-                        if (!ItemManager.singleton.UseItem((int)EnumItemType.kToolSwitch, 1))
+                        if (!ItemManager.singleton.UseItem((int)EnumItemType.ItemSwitchPosition, 1))
                         {
                             // Gold is a uint, so the difference is computed before the cast back.
-                            int iCurrentGold = (int)(PlayerRole.singleton.Gold - DlgController.singleton.CalculateReSpawnPrice(EnumItemType.kToolSwitch));
+                            int iCurrentGold = (int)(PlayerRole.singleton.Gold - DlgController.singleton.CalculateReSpawnPrice(EnumItemType.ItemSwitchPosition));
                             PlayerRole.singleton.Gold = (uint)iCurrentGold;
 
                             // Counts gold purchases, which may feed into later prices from
@@ -175,14 +175,14 @@ namespace Client.GameMain
                             GoldUsing.Add("role_id", PluginToolWrapper.singleton.GetDeviceID());
                             GoldUsing.Add("server_id", "YOUR_SERVER_ID");
                             GoldUsing.Add("osdk_user_id", PluginToolWrapper.singleton.GetDeviceID());
-                            GoldUsing.Add("price", DlgController.singleton.CalculateReSpawnPrice(EnumItemType.kToolSwitch));
+                            GoldUsing.Add("price", DlgController.singleton.CalculateReSpawnPrice(EnumItemType.ItemSwitchPosition));
                             GoldUsing.Add("number", "1");
                             GoldUsing.Add("item", "swicth");
                             GoldUsing.Add("op_id", Singleton<PlatformConfig>.singleton.Opid);
                             GoldUsing.Add("level", "1");
                             PluginToolWrapper.singleton.BA("payConsume", GoldUsing);
 
-                            PluginToolWrapper.singleton.UmengBuy("swicth", 1, DlgController.singleton.CalculateReSpawnPrice(EnumItemType.kToolSwitch));
+                            PluginToolWrapper.singleton.UmengBuy("swicth", 1, DlgController.singleton.CalculateReSpawnPrice(EnumItemType.ItemSwitchPosition));
                         }
                         
                     }
@@ -218,15 +218,15 @@ namespace Client.GameMain
             else//取消使用道具
             {
                 
-                if (ItemManager.singleton.GetTempItemNumber((int)EnumItemType.kToolSwitch) > 0)
+                if (ItemManager.singleton.GetTempItemNumber((int)EnumItemType.ItemSwitchPosition) > 0)
                 {
-                    ItemManager.singleton.UseTempItem((int)EnumItemType.kToolSwitch, 1);
+                    ItemManager.singleton.UseTempItem((int)EnumItemType.ItemSwitchPosition, 1);
                 }
                 else
                 {
-                    if (!ItemManager.singleton.UseItem((int)EnumItemType.kToolSwitch, 1))
+                    if (!ItemManager.singleton.UseItem((int)EnumItemType.ItemSwitchPosition, 1))
                     {
-                        int iCurrentGold = (int)(PlayerRole.singleton.Gold - DlgController.singleton.CalculateReSpawnPrice(EnumItemType.kToolSwitch));
+                        int iCurrentGold = (int)(PlayerRole.singleton.Gold - DlgController.singleton.CalculateReSpawnPrice(EnumItemType.ItemSwitchPosition));
                         PlayerRole.singleton.Gold = (uint)iCurrentGold;
                         DlgController.singleton.SwitchPosCount = DlgController.singleton.SwitchPosCount + 1;
 
@@ -234,12 +234,12 @@ namespace Client.GameMain
                         GoldUsing.Add("role_id", PluginToolWrapper.singleton.GetDeviceID());
                         GoldUsing.Add("server_id", "YOUR_SERVER_ID");
                         GoldUsing.Add("osdk_user_id", PluginToolWrapper.singleton.GetDeviceID());
-                        GoldUsing.Add("price", DlgController.singleton.CalculateReSpawnPrice(EnumItemType.kToolSwitch));
+                        GoldUsing.Add("price", DlgController.singleton.CalculateReSpawnPrice(EnumItemType.ItemSwitchPosition));
                         GoldUsing.Add("number", "1");
                         GoldUsing.Add("item", "swicth");
                         GoldUsing.Add("op_id", Singleton<PlatformConfig>.singleton.Opid);
                         GoldUsing.Add("level", "1");
-                        PluginToolWrapper.singleton.UmengBuy("swicth", 1, DlgController.singleton.CalculateReSpawnPrice(EnumItemType.kToolSwitch));
+                        PluginToolWrapper.singleton.UmengBuy("swicth", 1, DlgController.singleton.CalculateReSpawnPrice(EnumItemType.ItemSwitchPosition));
                         PluginToolWrapper.singleton.BA("payConsume", GoldUsing);
                     }
                     
@@ -308,15 +308,15 @@ namespace Client.GameMain
 
             // Charged after the tile is replaced, with the same temp, owned, then gold order as
             // the other tools.
-            if (ItemManager.singleton.GetTempItemNumber((int)EnumItemType.kToolChangeColor) > 0)
+            if (ItemManager.singleton.GetTempItemNumber((int)EnumItemType.ItemChangeColor) > 0)
             {
-                ItemManager.singleton.UseTempItem((int)EnumItemType.kToolChangeColor, 1);
+                ItemManager.singleton.UseTempItem((int)EnumItemType.ItemChangeColor, 1);
             }
             else
             {
-                if (!ItemManager.singleton.UseItem((int)EnumItemType.kToolChangeColor, 1))
+                if (!ItemManager.singleton.UseItem((int)EnumItemType.ItemChangeColor, 1))
                 {
-                    int iCurrentGold = (int)(PlayerRole.singleton.Gold - DlgController.singleton.CalculateReSpawnPrice(EnumItemType.kToolChangeColor));
+                    int iCurrentGold = (int)(PlayerRole.singleton.Gold - DlgController.singleton.CalculateReSpawnPrice(EnumItemType.ItemChangeColor));
                     PlayerRole.singleton.Gold = (uint)iCurrentGold;
                     DlgController.singleton.ChangeColorCount = DlgController.singleton.ChangeColorCount + 1;
 
@@ -325,14 +325,14 @@ namespace Client.GameMain
                     GoldUsing.Add("role_id", PluginToolWrapper.singleton.GetDeviceID());
                     GoldUsing.Add("server_id", "YOUR_SERVER_ID");
                     GoldUsing.Add("osdk_user_id", PluginToolWrapper.singleton.GetDeviceID());
-                    GoldUsing.Add("price", DlgController.singleton.CalculateReSpawnPrice(EnumItemType.kToolChangeColor));
+                    GoldUsing.Add("price", DlgController.singleton.CalculateReSpawnPrice(EnumItemType.ItemChangeColor));
                     GoldUsing.Add("number", "1");
                     GoldUsing.Add("item", "change");
                     GoldUsing.Add("op_id", Singleton<PlatformConfig>.singleton.Opid);
                     GoldUsing.Add("level", "1");
                     PluginToolWrapper.singleton.BA("payConsume", GoldUsing);
                     //友盟日志
-                    PluginToolWrapper.singleton.UmengBuy("change", 1, DlgController.singleton.CalculateReSpawnPrice(EnumItemType.kToolChangeColor));
+                    PluginToolWrapper.singleton.UmengBuy("change", 1, DlgController.singleton.CalculateReSpawnPrice(EnumItemType.ItemChangeColor));
                 }
                 
             }
@@ -342,7 +342,7 @@ namespace Client.GameMain
             jsonObj.Add("role_id", PluginToolWrapper.singleton.GetDeviceID());
             jsonObj.Add("osdk_user_id", PluginToolWrapper.singleton.GetDeviceID());
             jsonObj.Add("server_id", "YOUR_SERVER_ID");
-            jsonObj.Add("price", DlgController.singleton.CalculateReSpawnPrice(EnumItemType.kToolChangeColor));
+            jsonObj.Add("price", DlgController.singleton.CalculateReSpawnPrice(EnumItemType.ItemChangeColor));
             jsonObj.Add("level", "1");
             jsonObj.Add("number", "1");
             jsonObj.Add("rs_behavior", "2");
@@ -350,7 +350,7 @@ namespace Client.GameMain
             jsonObj.Add("item", "change");
             PluginToolWrapper.singleton.BA("goodsConsume", jsonObj);
             //友盟日志
-            PluginToolWrapper.singleton.UmengUse("change", 1, DlgController.singleton.CalculateReSpawnPrice(EnumItemType.kToolChangeColor));
+            PluginToolWrapper.singleton.UmengUse("change", 1, DlgController.singleton.CalculateReSpawnPrice(EnumItemType.ItemChangeColor));
 
 			Client.UI.DlgController.singleton.SetFullMaskEnable(false);
 			Client.UI.DlgController.singleton.ResetRightBottom();
@@ -373,15 +373,15 @@ namespace Client.GameMain
             //将状态设置为处理结束
             UnityGameEntry.Instance.StartCoroutine(DelayDestroySingle());
             
-            if (ItemManager.singleton.GetTempItemNumber((int)EnumItemType.kToolClearOne) > 0)
+            if (ItemManager.singleton.GetTempItemNumber((int)EnumItemType.ItemClear) > 0)
             {
-                ItemManager.singleton.UseTempItem((int)EnumItemType.kToolClearOne, 1);
+                ItemManager.singleton.UseTempItem((int)EnumItemType.ItemClear, 1);
             }
             else
             {
-                if (!ItemManager.singleton.UseItem((int)EnumItemType.kToolClearOne, 1))
+                if (!ItemManager.singleton.UseItem((int)EnumItemType.ItemClear, 1))
                 {
-                    int iCurrentGold = (int)(PlayerRole.singleton.Gold - DlgController.singleton.CalculateReSpawnPrice(EnumItemType.kToolClearOne));
+                    int iCurrentGold = (int)(PlayerRole.singleton.Gold - DlgController.singleton.CalculateReSpawnPrice(EnumItemType.ItemClear));
                     PlayerRole.singleton.Gold = (uint)iCurrentGold;
                     DlgController.singleton.ClearOneCount = DlgController.singleton.ClearOneCount + 1;
 
@@ -390,14 +390,14 @@ namespace Client.GameMain
                     GoldUsing.Add("role_id", PluginToolWrapper.singleton.GetDeviceID());
                     GoldUsing.Add("server_id", "YOUR_SERVER_ID");
                     GoldUsing.Add("osdk_user_id", PluginToolWrapper.singleton.GetDeviceID());
-                    GoldUsing.Add("price", Singleton<ItemManager>.singleton.GetItemInfo((int)EnumItemType.kToolChangeColor).dataItem.Gold);
+                    GoldUsing.Add("price", Singleton<ItemManager>.singleton.GetItemInfo((int)EnumItemType.ItemChangeColor).dataItem.Gold);
                     GoldUsing.Add("number", "1");
                     GoldUsing.Add("op_id", Singleton<PlatformConfig>.singleton.Opid);
                     GoldUsing.Add("level", "1");
                     GoldUsing.Add("item", "destroy");
                     PluginToolWrapper.singleton.BA("payConsume", GoldUsing);
                     //友盟日志
-                    PluginToolWrapper.singleton.UmengBuy("destroy", 1, DlgController.singleton.CalculateReSpawnPrice(EnumItemType.kToolClearOne));
+                    PluginToolWrapper.singleton.UmengBuy("destroy", 1, DlgController.singleton.CalculateReSpawnPrice(EnumItemType.ItemClear));
                 }
                 
             }
@@ -407,7 +407,7 @@ namespace Client.GameMain
             jsonObj.Add("role_id", PluginToolWrapper.singleton.GetDeviceID());
             jsonObj.Add("osdk_user_id", PluginToolWrapper.singleton.GetDeviceID());
             jsonObj.Add("server_id", "YOUR_SERVER_ID");
-            jsonObj.Add("price", DlgController.singleton.CalculateReSpawnPrice(EnumItemType.kToolClearOne));
+            jsonObj.Add("price", DlgController.singleton.CalculateReSpawnPrice(EnumItemType.ItemClear));
             jsonObj.Add("level", "1");
             jsonObj.Add("number", "1");
             jsonObj.Add("rs_behavior", "2");
@@ -415,7 +415,7 @@ namespace Client.GameMain
             jsonObj.Add("item", "destroy");
             PluginToolWrapper.singleton.BA("goodsConsume", jsonObj);
             //友盟日志
-            PluginToolWrapper.singleton.UmengUse("destroy", 1, DlgController.singleton.CalculateReSpawnPrice(EnumItemType.kToolClearOne));
+            PluginToolWrapper.singleton.UmengUse("destroy", 1, DlgController.singleton.CalculateReSpawnPrice(EnumItemType.ItemClear));
         }
         /// <summary>
         /// Reads NodeToolUsed again after the delay, so nothing may reset it during those 0.3s.

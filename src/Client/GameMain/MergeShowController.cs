@@ -634,15 +634,15 @@ namespace Client.GameMain
             // to the world origin.
             switch (itemTool)
             {
-                case EnumItemType.eColor:
+                case EnumItemType.ItemChangeColor:
                     EndPos =
                         Client.UI.UICommon.DlgBase<DlgController, DlgControllerBehaviour>.singleton.uiBehaviour.m_Button_ChgClr.CachedTransform.position;
                     break;
-                case EnumItemType.ePower:
+                case EnumItemType.ItemClear:
                     EndPos =
                         Client.UI.UICommon.DlgBase<DlgController, DlgControllerBehaviour>.singleton.uiBehaviour.m_Button_Destroy.CachedTransform.position;
                         break;
-                case EnumItemType.eSwitch:
+                case EnumItemType.ItemSwitchPosition:
                     EndPos =
                         Client.UI.UICommon.DlgBase<DlgController, DlgControllerBehaviour>.singleton.uiBehaviour.m_Button_Switch.CachedTransform.position;
                         break;
@@ -783,12 +783,12 @@ namespace Client.GameMain
 
         private void MergeShowComplete()
         {
-            if (GameLogicManager.singleton.GameMode == EnumGameModeType.eGameModeType_StepLimit)
+            if (GameLogicManager.singleton.GameMode == EnumGameModeType.EnumGameMode_SetpLimit)
             {
                 GameModeStepLimit.Singleton.OnMergeShowComplete();
             }
 
-            if (GameLogicManager.singleton.GameMode == EnumGameModeType.eGameModeType_Guide)
+            if (GameLogicManager.singleton.GameMode == EnumGameModeType.EnumGameMode_Tutorial)
             {
                 TutorialManager.singleton.OnMergeShowComplete();
             }

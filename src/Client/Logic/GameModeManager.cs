@@ -110,11 +110,11 @@ class GameLogicManager : Singleton<GameLogicManager>
             // tutorial is not yet finished. A replayed tutorial runs in the main game state.
             if (!Singleton<TutorialManager>.singleton.IsTutorialFinished && EnumGameModeType.EnumGameMode_Tutorial == eGameModeType)
             {
-                Singleton<ClientMain>.singleton.ChangeGameState(EnumGameState.EnumGameState_Tutorial);
+                Singleton<ClientMain>.singleton.ChangeGameState(EnumGameState.gs_tutorial);
             }
             else
             {
-                Singleton<ClientMain>.singleton.ChangeGameState(EnumGameState.EnumGameState_MainGame);
+                Singleton<ClientMain>.singleton.ChangeGameState(EnumGameState.gs_main);
             }
         }
 	}

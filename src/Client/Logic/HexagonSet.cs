@@ -49,15 +49,15 @@ namespace Client.Logic
             if (!isNoSpace)
             {
                 // game over
-                if(GameLogicManager.singleton.GameMode == Client.Common.EnumGameModeType.eGameModeType_Classic)
+                if(GameLogicManager.singleton.GameMode == Client.Common.EnumGameModeType.EnumGameMode_Classic)
                 {
                     GameLogicManager.singleton.Finish();
-                    ClientMain.singleton.ChangeGameState(Client.Common.EnumGameState.eGameState_Over);
+                    ClientMain.singleton.ChangeGameState(Client.Common.EnumGameState.gs_gameend);
                 }
-                else if (GameLogicManager.singleton.GameMode == Client.Common.EnumGameModeType.eGameModeType_Tutorial)
+                else if (GameLogicManager.singleton.GameMode == Client.Common.EnumGameModeType.EnumGameMode_Tutorial)
                 {
                     GameLogicManager.singleton.Finish();                    
-                    ClientMain.singleton.ChangeGameState(Client.Common.EnumGameState.eGameState_Over);
+                    ClientMain.singleton.ChangeGameState(Client.Common.EnumGameState.gs_gameend);
                 }
             }
 
@@ -125,7 +125,7 @@ namespace Client.Logic
         void SpawnOneNoPreview()
         {
             if (!TutorialManager.singleton.IsTutorialFinished
-                && GameLogicManager.singleton.GameMode == Client.Common.EnumGameModeType.eGameModeType_Tutorial
+                && GameLogicManager.singleton.GameMode == Client.Common.EnumGameModeType.EnumGameMode_Tutorial
                 && TutorialManager.singleton.NeedConfigRespawn)
             {
                 // A pending tutorial spawn replaces the random tile and also sets the placing
@@ -195,7 +195,7 @@ namespace Client.Logic
         void SpawnTwoNoPreview(List<EnumHexagonDirection> listEHexagonDir)
         {
             if (!TutorialManager.singleton.IsTutorialFinished
-                && GameLogicManager.singleton.GameMode == Client.Common.EnumGameModeType.eGameModeType_Tutorial
+                && GameLogicManager.singleton.GameMode == Client.Common.EnumGameModeType.EnumGameMode_Tutorial
                 && TutorialManager.singleton.NeedConfigRespawn)
             {
                 m_listHexagon = TutorialManager.singleton.GetTutorialSpawn(out m_eHexagonDirection);

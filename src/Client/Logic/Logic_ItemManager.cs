@@ -99,9 +99,9 @@ namespace Client.Logic
         /// <param name="itemId">Item identifier.</param>
         public int GetTempItemNumber(int itemId)
         {
-            if (GameLogicManager.singleton.GameMode == Client.Common.EnumGameModeType.eGameModeType_Classic)
+            if (GameLogicManager.singleton.GameMode == Client.Common.EnumGameModeType.EnumGameMode_Classic)
                 return PlayerPrefs.GetInt("TempItem" + itemId + "NumberClassic", 0);
-            else if (GameLogicManager.singleton.GameMode == Client.Common.EnumGameModeType.eGameModeType_GameModeStepLimit)
+            else if (GameLogicManager.singleton.GameMode == Client.Common.EnumGameModeType.EnumGameMode_SetpLimit)
                 return PlayerPrefs.GetInt("TempItem" + itemId + "NumberLevel" + GameMode.GameModeStepLimit.Singleton.CurrentLevel, 0);
             // Modes other than Classic and StepLimit give int.MinValue, so UseTempItem always
             // fails in them.
@@ -120,9 +120,9 @@ namespace Client.Logic
             // Also held at 0; in other modes the result is not saved but the UI still refreshes.
             totalNumber = totalNumber >= 0 ? totalNumber : 0;
 
-            if (GameLogicManager.singleton.GameMode == Client.Common.EnumGameModeType.eGameModeType_Classic)
+            if (GameLogicManager.singleton.GameMode == Client.Common.EnumGameModeType.EnumGameMode_Classic)
                 PlayerPrefs.SetInt("TempItem" + itemId + "NumberClassic", totalNumber);
-            else if (GameLogicManager.singleton.GameMode == Client.Common.EnumGameModeType.eGameModeType_GameModeStepLimit)
+            else if (GameLogicManager.singleton.GameMode == Client.Common.EnumGameModeType.EnumGameMode_SetpLimit)
                 PlayerPrefs.SetInt("TempItem" + itemId + "NumberLevel" + GameMode.GameModeStepLimit.Singleton.CurrentLevel, totalNumber);
 
             DlgController.singleton.RefreshItemsNumber();
@@ -149,7 +149,7 @@ namespace Client.Logic
         /// </summary>
         public void ClearTempItems()
         {
-            if (GameLogicManager.singleton.GameMode == Client.Common.EnumGameModeType.eGameModeType_Classic)
+            if (GameLogicManager.singleton.GameMode == Client.Common.EnumGameModeType.EnumGameMode_Classic)
             {
                 // Only ids 101 to 103 are cleared; these are the ones GetItemId names.
                 for (int i = 101; i <= 103; i++)
@@ -157,7 +157,7 @@ namespace Client.Logic
                     PlayerPrefs.DeleteKey("TempItem" + i + "NumberClassic");
                 }
             }
-            else if (GameLogicManager.singleton.GameMode == Client.Common.EnumGameModeType.eGameModeType_GameModeStepLimit)
+            else if (GameLogicManager.singleton.GameMode == Client.Common.EnumGameModeType.EnumGameMode_SetpLimit)
             {
                 for (int i = 101; i <= 103; i++)
                 {

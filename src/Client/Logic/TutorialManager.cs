@@ -285,7 +285,7 @@ namespace Client.Logic
                 GameLogicManager.singleton.Finish();
                 DlgController.singleton.uiBehaviour.m_Group_Mask.CachedGameObject.SetActive(false);
                 DlgTop.singleton.uiBehaviour.m_Button_Pause.SetVisible(false);
-                ClientMain.singleton.ChangeGameState(EnumGameState.eGameState_Summary);
+                ClientMain.singleton.ChangeGameState(EnumGameState.gs_gameend);
             }
         }
 

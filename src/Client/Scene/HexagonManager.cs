@@ -5,16 +5,13 @@ using Common;
 using System;
 using Client;
 using Client.Scene;
-using Common.MapConfig;
 using UILib;
 using Effect;
 using norleTia.Audio;
 using Object = UnityEngine.Object;
-using Client.GameLogic.Item;
 using Common.FormConfig;
 using Client.UI;
 using Client.GameLogic2;
-using Common.GameLogic;
 
 namespace Client.Scene
 {
@@ -267,13 +264,13 @@ namespace Client.Scene
                     switch (m_BombletType)
                     {
                         case EnumBombletType.eBombletType_Small:
-                            Common.Singleton<AudioManager>.singleton.Play("element_bomblet01_birth");
+                            global::Common.Singleton<AudioManager>.singleton.Play("element_bomblet01_birth");
                             break;
                         case EnumBombletType.eBombletType_Middle:
-                            Common.Singleton<AudioManager>.singleton.Play("element_bomblet02_birth");
+                            global::Common.Singleton<AudioManager>.singleton.Play("element_bomblet02_birth");
                             break;
                         case EnumBombletType.eBombletTyp_Big:
-                            Common.Singleton<AudioManager>.singleton.Play("element_bomblet03_birth");
+                            global::Common.Singleton<AudioManager>.singleton.Play("element_bomblet03_birth");
                             break;
                         default:
                             XLog.Log.Error(string.Format("null == BombletStyle/fbbb{0}", (uint)this.m_BombletType));
@@ -337,7 +334,7 @@ namespace Client.Scene
             Vector3 effectPos = Hexagon.GetHex3DPos(Pos, Space.World);
             EffectPoolManager.singleton.PlayEffect("BombletBomb", effectPos);
 
-            Common.Singleton<AudioManager>.singleton.Play("element_bomb_explode");
+            global::Common.Singleton<AudioManager>.singleton.Play("element_bomb_explode");
 
             //消除悬浮在上方的元素
             foreach (HexagonNode hexDestoryNode in listNode)

@@ -829,7 +829,7 @@ namespace Client.Scene
         {
            
             List<GameSaveMgr.NodeInfo> list = new List<GameSaveMgr.NodeInfo>();
-            if (gameMode == EnumGameModeType.eGameMode_Classic)
+            if (gameMode == EnumGameModeType.EnumGameMode_Classic)
             {
                 list = GameSaveMgr.Singleton.ListClassicData;
 
@@ -840,7 +840,7 @@ namespace Client.Scene
                     SetMapData(list);
                 }
 
-            }else if (gameMode == EnumGameModeType.eGameMode_StepLimit)
+            }else if (gameMode == EnumGameModeType.EnumGameMode_SetpLimit)
             {
                 list = GameSaveMgr.Singleton.ListStepLimitData;
                 if (null != list)
@@ -851,11 +851,11 @@ namespace Client.Scene
             }
 
             // The UI refresh runs even when no saved board was loaded.
-            if (gameMode == EnumGameModeType.eGameMode_Classic)
+            if (gameMode == EnumGameModeType.EnumGameMode_Classic)
             {
                 DlgTop.singleton.ForceRefresh();
             }
-            else if (gameMode == EnumGameModeType.eGameMode_StepLimit)
+            else if (gameMode == EnumGameModeType.EnumGameMode_SetpLimit)
             {
                 DlgStepLimitGame.singleton.ForceRefresh();
             }

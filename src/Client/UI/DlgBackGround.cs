@@ -21,7 +21,7 @@ namespace Client.UI
 
         public override uint Type {
 
-            get { return (uint)EnumDialogTypeFlags.OldOne; }
+            get { return (uint)EnumDlgType.eDlgType_AllState; }
         }
 
 		public override void Init ()

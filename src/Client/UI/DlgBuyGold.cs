@@ -2,8 +2,6 @@ using UnityEngine;
 using System;
 using System.Collections.Generic;
 using UnityAssetEx.Export;
-using UnityEngine.EventSystems;
-using UnityPlugin;
 using Common;
 
 using Client.GameMain;

@@ -11,11 +11,11 @@ using Game.Data;
 using norleTia;
 using norleTia.Audio;
 using norleTia.Platform;
-using norleTia.UI;
 using System;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
+using GameMode = Client.Logic.GameMode;
 namespace Client.UI
 {
     public class DlgController : DlgBase<DlgController, DlgControllerBehaviour>
@@ -125,7 +125,7 @@ namespace Client.UI
         {
             get
             {
-                if(Singleton<GameLogicManager>.singleton.GameMode == Common.EnumGameModeType.GameModeStepLimit)
+                if(Singleton<GameLogicManager>.singleton.GameMode == Common.EnumGameModeType.EnumGameMode_SetpLimit)
                 {
                     return PlayerPrefs.GetInt("ReSpawnCountLevel" + GameMode.GameModeStepLimit.Singleton.CurrentLevel, 0);
                 }
@@ -136,7 +136,7 @@ namespace Client.UI
             }
             set
             {
-                if (Singleton<GameLogicManager>.singleton.GameMode == Common.EnumGameModeType.GameModeStepLimit)
+                if (Singleton<GameLogicManager>.singleton.GameMode == Common.EnumGameModeType.EnumGameMode_SetpLimit)
                 {
                     PlayerPrefs.SetInt("ReSpawnCountLevel" + GameMode.GameModeStepLimit.Singleton.CurrentLevel, value);
                 }
@@ -150,7 +150,7 @@ namespace Client.UI
         {
             get
             {
-                if (Singleton<GameLogicManager>.singleton.GameMode == Common.EnumGameModeType.GameModeStepLimit)
+                if (Singleton<GameLogicManager>.singleton.GameMode == Common.EnumGameModeType.EnumGameMode_SetpLimit)
                 {
                     return PlayerPrefs.GetInt("ChangeColorCountLevel" + GameMode.GameModeStepLimit.Singleton.CurrentLevel, 0);
                 }
@@ -161,7 +161,7 @@ namespace Client.UI
             }
             set
             {
-                if (Singleton<GameLogicManager>.singleton.GameMode == Common.EnumGameModeType.GameModeStepLimit)
+                if (Singleton<GameLogicManager>.singleton.GameMode == Common.EnumGameModeType.EnumGameMode_SetpLimit)
                 {
                     PlayerPrefs.SetInt("ChangeColorCountLevel" + GameMode.GameModeStepLimit.Singleton.CurrentLevel, value);
                 }
@@ -175,7 +175,7 @@ namespace Client.UI
         {
             get
             {
-                if (Singleton<GameLogicManager>.singleton.GameMode == Common.EnumGameModeType.GameModeStepLimit)
+                if (Singleton<GameLogicManager>.singleton.GameMode == Common.EnumGameModeType.EnumGameMode_SetpLimit)
                 {
                     return PlayerPrefs.GetInt("ClearOneCountLevel" + GameMode.GameModeStepLimit.Singleton.CurrentLevel, 0);
                 }
@@ -186,7 +186,7 @@ namespace Client.UI
             }
             set
             {
-                if (Singleton<GameLogicManager>.singleton.GameMode == Common.EnumGameModeType.GameModeStepLimit)
+                if (Singleton<GameLogicManager>.singleton.GameMode == Common.EnumGameModeType.EnumGameMode_SetpLimit)
                 {
                     PlayerPrefs.SetInt("ClearOneCountLevel" + GameMode.GameModeStepLimit.Singleton.CurrentLevel, value);
                 }
@@ -200,7 +200,7 @@ namespace Client.UI
         {
             get
             {
-                if (Singleton<GameLogicManager>.singleton.GameMode == Common.EnumGameModeType.GameModeStepLimit)
+                if (Singleton<GameLogicManager>.singleton.GameMode == Common.EnumGameModeType.EnumGameMode_SetpLimit)
                 {
                     return PlayerPrefs.GetInt("SwitchPosCountLevel" + GameMode.GameModeStepLimit.Singleton.CurrentLevel, 0);
                 }
@@ -211,7 +211,7 @@ namespace Client.UI
             }
             set
             {
-                if (Singleton<GameLogicManager>.singleton.GameMode == Common.EnumGameModeType.GameModeStepLimit)
+                if (Singleton<GameLogicManager>.singleton.GameMode == Common.EnumGameModeType.EnumGameMode_SetpLimit)
                 {
                     PlayerPrefs.SetInt("SwitchPosCountLevel" + GameMode.GameModeStepLimit.Singleton.CurrentLevel, value);
                 }
@@ -230,7 +230,7 @@ namespace Client.UI
         {
             get
             {
-                if (Singleton<GameLogicManager>.singleton.GameMode == Common.EnumGameModeType.GameModeStepLimit)
+                if (Singleton<GameLogicManager>.singleton.GameMode == Common.EnumGameModeType.EnumGameMode_SetpLimit)
                 {
                     return HasWatchItemAdThisLevel;
                 }
@@ -241,7 +241,7 @@ namespace Client.UI
             }
             set
             {
-                if (Singleton<GameLogicManager>.singleton.GameMode == Common.EnumGameModeType.GameModeStepLimit)
+                if (Singleton<GameLogicManager>.singleton.GameMode == Common.EnumGameModeType.EnumGameMode_SetpLimit)
                 {
                     HasWatchItemAdThisLevel = value;
                 }
@@ -255,7 +255,7 @@ namespace Client.UI
         {
             get
             {
-                if (Singleton<GameLogicManager>.singleton.GameMode == Common.EnumGameModeType.GameModeStepLimit)
+                if (Singleton<GameLogicManager>.singleton.GameMode == Common.EnumGameModeType.EnumGameMode_SetpLimit)
                 {
                     return (PlayerPrefs.GetInt("HasWatchItemAdLevel" + GameMode.GameModeStepLimit.Singleton.CurrentLevel, 0) > 0 ? true : false);
                 }
@@ -264,7 +264,7 @@ namespace Client.UI
             }
             set
             {
-                if (Singleton<GameLogicManager>.singleton.GameMode == Common.EnumGameModeType.GameModeStepLimit)
+                if (Singleton<GameLogicManager>.singleton.GameMode == Common.EnumGameModeType.EnumGameMode_SetpLimit)
                 {
                     PlayerPrefs.SetInt("HasWatchItemAdLevel" + GameMode.GameModeStepLimit.Singleton.CurrentLevel, (value ? 1 : 0));
                 }
@@ -282,7 +282,7 @@ namespace Client.UI
                 // Classic mode keeps one ad flag per score band in a single bitmask: bit 0 for
                 // scores below 10000, bit 1 for 10000 to 19999, bit 2 for 20000 and up. Example: a
                 // stored value of 5 means the ad was watched in the first and third bands.
-                if (Singleton<GameLogicManager>.singleton.GameMode == Common.EnumGameModeType.GameModeClassic)
+                if (Singleton<GameLogicManager>.singleton.GameMode == Common.EnumGameModeType.EnumGameMode_Classic)
                 {
                     if (Singleton<PlayerRole>.singleton.Score < 10000)
                     {
@@ -304,7 +304,7 @@ namespace Client.UI
             {
                 // The setter can only set a band bit, never clear it. Clearing happens only when
                 // ClearAllTempItemInfo writes 0 to the whole key.
-                if (Singleton<GameLogicManager>.singleton.GameMode == Common.EnumGameModeType.GameModeClassic)
+                if (Singleton<GameLogicManager>.singleton.GameMode == Common.EnumGameModeType.EnumGameMode_Classic)
                 {
                     if (Singleton<PlayerRole>.singleton.Score < 10000)
                     {
@@ -362,7 +362,7 @@ namespace Client.UI
             base.OnShow();
             // Only step-limit mode resets per-level counts and the ad flag on show. Classic counts
             // carry over between shows.
-            if (Singleton<GameLogicManager>.singleton.GameMode == EnumGameModeType.GameModeStepLimit)
+            if (Singleton<GameLogicManager>.singleton.GameMode == EnumGameModeType.EnumGameMode_SetpLimit)
             {
                 ClearAllTempItemInfo();
             }
@@ -1024,7 +1024,7 @@ namespace Client.UI
         /// </summary>
         public void ClearAllTempItemInfo()
         {
-            if (Singleton<GameLogicManager>.singleton.GameMode == Common.EnumGameModeType.GameModeStepLimit)
+            if (Singleton<GameLogicManager>.singleton.GameMode == Common.EnumGameModeType.EnumGameMode_SetpLimit)
             {
                 PlayerPrefs.DeleteKey("HasWatchItemAdLevel" + GameMode.GameModeStepLimit.Singleton.CurrentLevel);
                 PlayerPrefs.DeleteKey("ReSpawnCountLevel" + GameMode.GameModeStepLimit.Singleton.CurrentLevel);
@@ -1032,7 +1032,7 @@ namespace Client.UI
                 PlayerPrefs.DeleteKey("ClearOneCountLevel" + GameMode.GameModeStepLimit.Singleton.CurrentLevel);
                 PlayerPrefs.DeleteKey("SwitchPosCountLevel" + GameMode.GameModeStepLimit.Singleton.CurrentLevel);
             }
-            else if (Singleton<GameLogicManager>.singleton.GameMode == Common.EnumGameModeType.GameModeClassic)
+            else if (Singleton<GameLogicManager>.singleton.GameMode == Common.EnumGameModeType.EnumGameMode_Classic)
             {
                 PlayerPrefs.SetInt("HasWatchItemAdThisPeriod", 0);
                 PlayerPrefs.SetInt("ReSpawnCountClassic", 0);
@@ -1061,7 +1061,7 @@ namespace Client.UI
             // The 0.4 second wait matches the tween in OnWatchOverAddOneItemAd, so the count rises
             // as the trail reaches the button.
             yield return new WaitForSeconds(0.4f);
-            ItemManager.singleton.AddTempItemNumber(m_itemId);
+            ItemManager.singleton.AddTempItemNumber(m_itemId, 1);
         }
 
 
@@ -1185,7 +1185,7 @@ namespace Client.UI
 
         public void ResetRightBottom()
         {
-            if (Singleton<GameLogicManager>.singleton.GameMode == EnumGameModeType.GameModeStepLimit || Singleton<GameLogicManager>.singleton.GameMode == EnumGameModeType.GameModeClassic)
+            if (Singleton<GameLogicManager>.singleton.GameMode == EnumGameModeType.EnumGameMode_SetpLimit || Singleton<GameLogicManager>.singleton.GameMode == EnumGameModeType.EnumGameMode_Classic)
             {
                 uiBehaviour.m_Items.SetVisible(true);
                 SetDlgContent(null);

@@ -6,8 +6,6 @@ using Client.Logic;
 using Game;
 using norleTia.Audio;
 using norleTia.Platform;
-using norleTia.UI.UITweener;
-using norleTia.UserOptions;
 using System.Collections;
 using UnityEngine;
 
@@ -89,7 +87,7 @@ namespace Client.UI
             uiBehaviour.m_Label_GetGold.SetText(m_getGold.ToString());
 
             // In step-limit mode, neither the multiplier ad nor the small ad below is offered.
-            if (GameLogicManager.singleton.GameMode != EnumGameModeType.eGameMode_StepLimit && AdManager.singleton.CanPlayAd(AdType.ClassicMultiple))
+            if (GameLogicManager.singleton.GameMode != EnumGameModeType.EnumGameMode_SetpLimit && AdManager.singleton.CanPlayAd(AdType.ClassicMultiple))
             {
                 uint score = PlayerRole.singleton.Score;
                 m_multiple = 2;
@@ -122,7 +120,7 @@ namespace Client.UI
                 PlayerPrefs.SetInt("IsFirstClassicRoundOver", 0);
             }
 
-            if (GameLogicManager.singleton.GameMode != EnumGameModeType.eGameMode_StepLimit && AdManager.singleton.CanPlayAd(AdType.DuringAdventure))
+            if (GameLogicManager.singleton.GameMode != EnumGameModeType.EnumGameMode_SetpLimit && AdManager.singleton.CanPlayAd(AdType.DuringAdventure))
             {
                 uiBehaviour.StartCoroutine(DelayShowDuringAdventureAd(1.0f));
             }
@@ -175,7 +173,7 @@ namespace Client.UI
 
         void ShowWatchAdButton(bool shouldShow)
         {
-            if (GameLogicManager.singleton.GameMode == EnumGameModeType.eGameMode_StepLimit)
+            if (GameLogicManager.singleton.GameMode == EnumGameModeType.EnumGameMode_SetpLimit)
             {
                 uiBehaviour.m_Button_Restart.SetVisible(false);
                 uiBehaviour.m_Button_Close.SetVisible(false);
@@ -447,7 +445,7 @@ namespace Client.UI
                 }
             }
             AudioManager.singleton.PlayMusic(ConfigMgr.singleton.Music_BGM);
-            ClientMain.singleton.ChangeGameState(EnumGameState.eGameState_MainMenu);
+            ClientMain.singleton.ChangeGameState(EnumGameState.gs_login);
             DlgTop.singleton.SetVisible(false);
             DlgBackGround.singleton.SetVisible(false);
             DlgPause.singleton.SetVisible(false);

@@ -5,11 +5,9 @@ using Client.GameMain;
 using Client.Logic;
 using Client.Scene;
 using Client.UI.UICommon;
-using norrolia100;
 using norleTia;
 using norleTia.Audio;
 using norleTia.Platform;
-using norleTia.UI;
 using Game.Data;
 using System;
 using System.Collections;
@@ -228,11 +226,11 @@ namespace Client.UI
             }
             if (!TutorialManager.singleton.IsTutorialFinished)
             {
-                GameLogicManager.singleton.StartMode(EnumGameModeType.eGameMode_Tutorial);
+                GameLogicManager.singleton.StartMode(EnumGameModeType.EnumGameMode_Tutorial);
             }
             else
             {
-                GameLogicManager.singleton.StartMode(EnumGameModeType.eGameMode_Classic);
+                GameLogicManager.singleton.StartMode(EnumGameModeType.EnumGameMode_Classic);
              }
             SetVisible(false);
             return true;

@@ -10,7 +10,6 @@ using norleTia.Audio;
 using norleTia.Platform;
 using System.Collections.Generic;
 using UnityEngine;
-using UnityEngine.iOS;
 
 namespace Client.UI
 {
@@ -30,12 +29,12 @@ namespace Client.UI
         {
             base.OnShow();
             uiBehaviour.m_Checkbox_Sound.bChecked = AudioManager.singleton.IsMuted;
-            if( GameLogicManager.singleton.GameMode == EnumGameModeType.eGameMode_StepLimit){
+            if( GameLogicManager.singleton.GameMode == EnumGameModeType.EnumGameMode_SetpLimit){
                 uiBehaviour.m_Button_restart.SetVisible(false);
                 uiBehaviour.m_Button_Map.SetVisible(true);
                 uiBehaviour.m_Button_Home.SetVisible(false);
                 uiBehaviour.m_Checkbox_Sound.SetVisible(true);
-            }else if( GameLogicManager.singleton.GameMode == EnumGameModeType.eGameMode_Tutorial){
+            }else if( GameLogicManager.singleton.GameMode == EnumGameModeType.EnumGameMode_Tutorial){
                 uiBehaviour.m_Button_restart.SetVisible(false);
                 uiBehaviour.m_Button_Map.SetVisible(false);
                 uiBehaviour.m_Button_Home.SetVisible(false);
@@ -61,13 +60,13 @@ namespace Client.UI
         bool OnButtonHomeClick(IXUIButton uiButton)
         {
             SetVisible(false);
-            ClientMain.singleton.ChangeGameState(EnumGameState.eGameState_Begin);
+            ClientMain.singleton.ChangeGameState(EnumGameState.gs_login);
             Client.Scene.SceneManager.singleton.Clear();
             //「过程统计」
             PluginToolWrapper.singleton.UmengEvent("PressHomeButtonInPause");
             PluginToolWrapper.singleton.EventStream_ButtonClicked("presshomebuttoninpause","");
 
-            if(GameLogicManager.singleton.GameMode == EnumGameModeType.eGameMode_StepLimit && GameModeStepLimit.Singleton.HaveMoved)
+            if(GameLogicManager.singleton.GameMode == EnumGameModeType.EnumGameMode_SetpLimit && GameModeStepLimit.Singleton.HaveMoved)
             {
                 if (DlgStart.singleton.IsVisible() && !DlgStart.singleton.uiBehaviour.m_Button_AddEnergy.IsVisible())
                     DlgStart.singleton.SetVisible(true);

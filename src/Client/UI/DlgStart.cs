@@ -63,7 +63,7 @@ namespace Client.UI
                     null, () =>
                     {
                         DlgTip.singleton.SetVisible(false);
-                        GameLogicManager.singleton.StartMode(Client.Common.EnumGameModeType.eGameMode_Zero);
+                        GameLogicManager.singleton.StartMode(Client.Common.EnumGameModeType.EnumGameMode_Classic);
                     });
                 }
             }
@@ -585,7 +585,7 @@ namespace Client.UI
                 GameObject littleEyeDown = child.GetChild(3).gameObject;
                 GameObject littleEyeLeftUp = child.GetChild(4).gameObject;
                 sprite.SetSprite("guodong" + listStepLimitData[i].level_);
-                if (listStepLimitData[i].bombType_ > EnumBombletType.eBombletType_None)
+                if (listStepLimitData[i].bombType_ > EnumBombletType.eBombletType_Undefined)
                 {
                     spriteEye.SetVisible(true);
                     spriteEye.SetSprite("eye" + ((int)listStepLimitData[i].bombType_));

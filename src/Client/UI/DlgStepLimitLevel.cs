@@ -1,7 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using UnityEngine.SceneManagement;
 using Client.Ad;
 using Client.Common;
 using Client.Data;
@@ -15,7 +14,6 @@ using Client.UI.UICommon;
 using Common;
 using norleTia;
 using UnityAssetEx.Export;
-using UnityEngine.Events;
 
 namespace Client.UI
 {

@@ -12,7 +12,6 @@ using norleTia;
 using norleTia.Audio;
 using norleTia.Platform;
 using Common;
-using EvsaNo.Utility;
 using UnityEngine;
 
 namespace Client.UI
@@ -215,7 +214,7 @@ namespace Client.UI
 
         private bool OnButtonClassicClick(IXUIButton iXUIButton)
         {
-            GameLogicManager.singleton.StartMode(EnumGameModeType.eClassic);
+            GameLogicManager.singleton.StartMode(EnumGameModeType.EnumGameMode_Classic);
             return true;
         }
 
@@ -261,7 +260,7 @@ namespace Client.UI
         void BackHome()
         {
             SetVisible(false);
-            ClientMain.singleton.ChangeGameState(EnumGameState.eMenu);
+            ClientMain.singleton.ChangeGameState(EnumGameState.gs_login);
             DlgStepLimitGame.singleton.SetVisible(false);
             DlgPause.singleton.SetVisible(false);
         }
@@ -322,7 +321,7 @@ namespace Client.UI
             // For classic mode this restarts in place and sends the round-start analytics events.
             // For any other mode it returns to the level map instead.
             SetVisible(false);
-            if (GameLogicManager.singleton.GameMode == EnumGameModeType.eClassic)
+            if (GameLogicManager.singleton.GameMode == EnumGameModeType.EnumGameMode_Classic)
             {
                 DlgPause.singleton.SetVisible(false);
                 GameLogicManager.singleton.StartMode(GameLogicManager.singleton.GameMode);

@@ -34,7 +34,7 @@ namespace Client.UI
             get
             {
 
-                return (uint)eUIType.STEPLIMIT_VICTORY_UI;
+                return (uint)UICommon.EnumDlgType.eDlgType_GameOver;
             }
         }
 
@@ -121,7 +121,7 @@ namespace Client.UI
             }
 
             uint rewardGold = 0;
-            if (GameLogicManager.singleton.GameMode == Client.Common.EnumGameModeType.StepLimit)
+            if (GameLogicManager.singleton.GameMode == Client.Common.EnumGameModeType.EnumGameMode_SetpLimit)
             {
                 if (GameModeStepLimit.Singleton.CurrentWin)
                 {
@@ -359,7 +359,7 @@ namespace Client.UI
         private bool OnButtonCloseClick(UI.UICommon.IXUIButton iXUIButton)
         {
             SetVisible(false);
-            ClientMain.singleton.ChangeGameState(Client.Common.EnumGameState.MainMenu);
+            ClientMain.singleton.ChangeGameState(Client.Common.EnumGameState.gs_login);
             
             // The scene is cleared after switching to the main menu state.
             global::Common.Singleton<Client.Scene.SceneManager>.singleton.Clear();
@@ -390,7 +390,7 @@ namespace Client.UI
 
         private bool OnButtonClassicClick(UI.UICommon.IXUIButton iXUIButton)
         {
-            GameLogicManager.singleton.StartMode(Client.Common.EnumGameModeType.Normal);
+            GameLogicManager.singleton.StartMode(Client.Common.EnumGameModeType.EnumGameMode_Classic);
             return true;
         }
 
@@ -486,7 +486,7 @@ namespace Client.UI
 
         private bool OnButtonHomeClick(Client.UI.UICommon.IXUIButton uiButton)
         {
-            ClientMain.singleton.ChangeGameState(Client.Common.EnumGameState.MainMenu);
+            ClientMain.singleton.ChangeGameState(Client.Common.EnumGameState.gs_login);
 
             SetVisible(false);
             DlgTop.singleton.SetVisible(false);
@@ -499,7 +499,7 @@ namespace Client.UI
 
         private bool OnButtonReStartClick(Client.UI.UICommon.IXUIButton uiButton)
         {
-            if (GameLogicManager.singleton.GameMode == Client.Common.EnumGameModeType.Normal)
+            if (GameLogicManager.singleton.GameMode == Client.Common.EnumGameModeType.EnumGameMode_Classic)
             {
                 SetVisible(false);
                 DlgPause.singleton.SetVisible(false);

@@ -2,6 +2,7 @@ namespace Client.UI
 {
     using Client;
     using Client.Common;
+    using Client.Data;
     using Client.GameMain;
     using Client.Logic;
     using Client.Logic.GameMode;
@@ -94,7 +95,7 @@ namespace Client.UI
         /// </summary>
         public override void SetVisible(bool bIsVisible)
         {
-            if (global::Common.Singleton<GameLogicManager>.singleton.GameMode == EnumGameModeType.StepLimit)
+            if (global::Common.Singleton<GameLogicManager>.singleton.GameMode == EnumGameModeType.EnumGameMode_SetpLimit)
             {
                 DlgBase<DlgStepLimitGame, DlgStepLimitGameBehaviour>.singleton.SetVisible(bIsVisible);
             }

@@ -1,20 +1,6 @@
-using UILib.Define;
 using UILib.Export;
-using System.Diagnostics;
-using UILib.UnityImplement;
 using Client.UI.UICommon;
-using Client.Announcement;
-using Client.ServiceManagement.V3.Request;
-using DataTable;
-using Client.Utility;
-using com.mars.junxiansha.protocol;
-using Client.Protocol;
-using ProtoCS;
-using UickOne;
-using com.mars.junxiansha;
 
-namespace UILib.Dialogs
-{
 	/// <summary>
 	/// Binds the widgets of the controller dialog by path under its root. Every field is non-null
 	/// once Init has run: a widget missing from the layout is logged and replaced by a detached one
@@ -408,4 +394,3 @@ namespace UILib.Dialogs
 		public IXUIButton m_ButtonMask = null;
 		public IXUIButton m_ButtonMask2 = null;
 	}
-}

@@ -1,33 +1,7 @@
-using UILib.Define;
 using UILib.Export;
-using System.Diagnostics;
-using UILib.Dialogs.Common;
-using UILib.UnityImplement;
 using Client.UI.UICommon;
-using Client.Announcement;
 using Client.Platform;
-using Client.GameLogic;
-using Client.BasicData;
-using DataTable;
-using Client.ServiceDataStructure.KKService;
-using Client.Mobile;
-using Client.COP;
-using ProtoCS;
-using Client.Network.V2;
-using Client.NetworkProxy.V2;
-using Client.Protocol.MicroClient;
-using Client.Focus;
-using Client.Table;
-using Client.Utility;
-using Client.Const;
-using Client.HintManagement;
-using Client.Prompt;
-using com.mars.junxiansha.protocol;
-using Client.Protocol;
-using com.mars.junxiansha;
 
-namespace UILib.Dialogs
-{
 	/// <summary>
 	/// Binds the energy panel widgets under Anchor_ShowEnergy. After Init no field is null: a
 	/// missing node is logged and replaced by a detached widget.
@@ -66,4 +40,3 @@ namespace UILib.Dialogs
 		public IXUILabel m_Label_Time = null;
 		public IXUIButton m_Button_AddEnergy = null;
 	}
-}

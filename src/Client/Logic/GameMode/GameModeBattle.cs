@@ -1,7 +1,6 @@
 using Client.UI.UICommon;
 using UnityEngine;
 using Client.UI;
-using UnityPlugin;
 using Client.GameMain;
 
 namespace Client.Logic.GameMode

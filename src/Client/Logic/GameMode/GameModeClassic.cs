@@ -1,10 +1,7 @@
 using UnityEngine;
-using UnityPlugin;
 using Client.GameMain;
-using Client.Logic.GameObjects;
 using Client.UI.UICommon;
 using Client.UI;
-using Client.Logic.Item;
 using Client.Platform;
 using norleTia.Audio;
 

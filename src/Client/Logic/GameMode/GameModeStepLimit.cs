@@ -395,15 +395,15 @@ namespace Client.Logic.GameMode
             }
             else if (r < clearRatio)
             {
-                UnityGameEntry.Instance.StartCoroutine(MergeShowController.singleton.RewardItemAniPlay(EnumItemType.Clear));
+                UnityGameEntry.Instance.StartCoroutine(MergeShowController.singleton.RewardItemAniPlay(EnumItemType.ItemClear));
             }
             else if (r < colorRatio)
             {
-                UnityGameEntry.Instance.StartCoroutine(MergeShowController.singleton.RewardItemAniPlay(EnumItemType.Color));
+                UnityGameEntry.Instance.StartCoroutine(MergeShowController.singleton.RewardItemAniPlay(EnumItemType.ItemChangeColor));
             }
             else if (r < posRatio)
             {
-                UnityGameEntry.Instance.StartCoroutine(MergeShowController.singleton.RewardItemAniPlay(EnumItemType.Pos));
+                UnityGameEntry.Instance.StartCoroutine(MergeShowController.singleton.RewardItemAniPlay(EnumItemType.ItemSwitchPosition));
             }
             else if (r < bombRatio)
             {
@@ -696,7 +696,7 @@ namespace Client.Logic.GameMode
             // Clearing the last-stay level means an ended level is not treated as one to resume.
             m_nLastStayLevel = 0;
             PlayerPrefs.SetInt("LastStaylevel", m_nLastStayLevel);
-            ClientMain.singleton.ChangeGameState(EnumGameState.Over);
+            ClientMain.singleton.ChangeGameState(EnumGameState.gs_gameend);
             // Marks both this level and the next as over in PlayerPrefs. The keys are built from
             // the level number, for example 4 gives "4IsOver" and "5IsOver".
             PlayerPrefs.SetInt(m_nCurrentLevel + "IsOver", 1);
@@ -770,7 +770,7 @@ namespace Client.Logic.GameMode
             }
             else
             {
-                GameLogicManager.singleton.StartMode(EnumGameModeType.StepLimit);
+                GameLogicManager.singleton.StartMode(EnumGameModeType.EnumGameMode_SetpLimit);
                 m_nLastStayLevel = m_nCurrentLevel;
                 PlayerPrefs.SetInt("LastStaylevel", m_nCurrentLevel);
                 PlayerPrefs.SetInt(m_nCurrentLevel + "IsOver", 0);
@@ -804,17 +804,17 @@ namespace Client.Logic.GameMode
         public void GetCurrentLevelBonus()
         {
             Dictionary<int,int> rewardItems= GetCurrentLevelBonusNumber();
-            int itemColor = (int)EnumItemType.Color;
+            int itemColor = (int)EnumItemType.ItemChangeColor;
             if (rewardItems.ContainsKey(itemColor))
             {
                 ItemManager.singleton.AddItemNumber(itemColor, rewardItems[itemColor]);
             }
-            int itemClear = (int)EnumItemType.Clear;
+            int itemClear = (int)EnumItemType.ItemClear;
             if (rewardItems.ContainsKey(itemClear))
             {
                 ItemManager.singleton.AddItemNumber(itemClear, rewardItems[itemClear]);
             }
-            int itemPos = (int)EnumItemType.Pos;
+            int itemPos = (int)EnumItemType.ItemSwitchPosition;
             if (rewardItems.ContainsKey(itemPos))
             {
                 ItemManager.singleton.AddItemNumber(itemPos, rewardItems[itemPos]);
@@ -884,15 +884,15 @@ namespace Client.Logic.GameMode
         {
             if (nLevelNumber < m_nNextLevel)
             {
-                return EnumLevelState.Passed;
+                return EnumLevelState.History;
             }
             else if (nLevelNumber == m_nNextLevel)
             {
-                return EnumLevelState.Curretn;
+                return EnumLevelState.Current;
             }
             else
             {
-                return EnumLevelState.Locked;
+                return EnumLevelState.Future;
             }
         }
     }

@@ -1,0 +1,9 @@
+namespace Client.Common
+{
+    public enum EnumLevelState
+    {
+        History,
+        Current,
+        Future,
+    }
+}

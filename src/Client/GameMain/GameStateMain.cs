@@ -1,0 +1,37 @@
+using Client.Logic;
+using Client.Scene;
+using Client.UI;
+
+namespace Client.GameMain
+{
+    /// <summary>
+    /// A game in progress: shows the game screens and lays the board for the current mode.
+    /// </summary>
+    internal class GameStateMain : GameStateBase
+    {
+        public override void OnEnter()
+        {
+            DlgBackGround.singleton.SetVisible(true);
+            DlgScene.singleton.SetVisible(true);
+            DlgController.singleton.SetVisible(true);
+            // DlgTop hands over to DlgStepLimitGame in step-limit mode.
+            DlgTop.singleton.SetVisible(true);
+
+            PlayerRole.singleton.Reset();
+            SceneManager.singleton.Clear();
+            SceneManager.singleton.SetData(GameLogicManager.singleton.GameMode);
+            SceneManager.singleton.Init();
+            HexagonSet.singleton.Spawn(true);
+        }
+
+        public override void Update()
+        {
+            SceneManager.singleton.Update();
+        }
+
+        public override void OnLeave()
+        {
+            DlgController.singleton.SetVisible(false);
+        }
+    }
+}

@@ -1,0 +1,50 @@
+using Common;
+
+namespace Client.GameMain
+{
+    /// <summary>
+    /// The player's wallet and the score of the running game.
+    /// </summary>
+    public class PlayerRole : Singleton<PlayerRole>
+    {
+        uint m_unScore = 0;//当前得分
+        uint m_unGold = 0;//蜂蜜币
+        int m_nStepLimitLostNum = 0;//关卡连续失败次数
+
+        public uint Score
+        {
+            get { return m_unScore; }
+        }
+
+        /// <summary>
+        /// Kept by UserOptions, so it is not touched by Reset.
+        /// </summary>
+        public uint Gold
+        {
+            get { return m_unGold; }
+            set { m_unGold = value; }
+        }
+
+        /// <summary>
+        /// Step-limit losses in a row; DlgStepLimitLost counts it and clears it at 3.
+        /// </summary>
+        public int StepLimitLostNum
+        {
+            get { return m_nStepLimitLostNum; }
+            set { m_nStepLimitLostNum = value; }
+        }
+
+        public void AddScore(uint score)
+        {
+            m_unScore += score;
+        }
+
+        /// <summary>
+        /// A new game starts at score 0.
+        /// </summary>
+        public void Reset()
+        {
+            m_unScore = 0;
+        }
+    }
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+namespace Client.UI.UICommon
+{
+    public interface IXUISprite : IXUIObject
+    {
+        void SetSprite(string strSpriteName);
+        Vector2 RealSize { get; }
+        void SetEnable(bool bEnable);
+    }
+}

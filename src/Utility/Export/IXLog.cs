@@ -1,0 +1,9 @@
+namespace Utility.Export
+{
+    public interface IXLog
+    {
+        void Debug(string message);
+        void Error(string message);
+        void Fatal(string message);
+    }
+}
