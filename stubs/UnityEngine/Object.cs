@@ -65,6 +65,11 @@ namespace UnityEngine
             return name + " (" + GetType().FullName + ")";
         }
 
+        internal Object CloneObject()
+        {
+            return (Object)MemberwiseClone();
+        }
+
         public static Object Instantiate(Object original)
         {
             return Lifecycle.Instantiate(original, null, false, Vector3.zero, Quaternion.identity);
@@ -233,15 +238,10 @@ namespace UnityEngine
             return list.ToArray();
         }
 
-        // Depth first, self included; only active objects unless includeInactive.
+        // Depth first, self included; only objects active in the hierarchy are searched.
         public T GetComponentInChildren<T>()
         {
-            return GetComponentInChildren<T>(false);
-        }
-
-        public T GetComponentInChildren<T>(bool includeInactive)
-        {
-            if (!includeInactive && !activeInHierarchy)
+            if (!activeInHierarchy)
             {
                 return default(T);
             }
@@ -252,38 +252,13 @@ namespace UnityEngine
             }
             foreach (Transform child in m_transform.m_listChildren)
             {
-                t = child.m_gameObject.GetComponentInChildren<T>(includeInactive);
+                t = child.m_gameObject.GetComponentInChildren<T>();
                 if (t != null)
                 {
                     return t;
                 }
             }
             return default(T);
-        }
-
-        public T[] GetComponentsInChildren<T>()
-        {
-            return GetComponentsInChildren<T>(false);
-        }
-
-        public T[] GetComponentsInChildren<T>(bool includeInactive)
-        {
-            List<T> list = new List<T>();
-            CollectInChildren(list, includeInactive);
-            return list.ToArray();
-        }
-
-        void CollectInChildren<T>(List<T> list, bool includeInactive)
-        {
-            if (!includeInactive && !activeInHierarchy)
-            {
-                return;
-            }
-            list.AddRange(GetComponents<T>());
-            foreach (Transform child in m_transform.m_listChildren)
-            {
-                child.m_gameObject.CollectInChildren(list, includeInactive);
-            }
         }
 
         public T AddComponent<T>() where T : Component
@@ -312,11 +287,6 @@ namespace UnityEngine
         public void SendMessage(string methodName, object value)
         {
             Lifecycle.SendMessage(this, methodName, true, value, SendMessageOptions.RequireReceiver);
-        }
-
-        public void SendMessage(string methodName, SendMessageOptions options)
-        {
-            Lifecycle.SendMessage(this, methodName, false, null, options);
         }
 
         public void SendMessage(string methodName, object value, SendMessageOptions options)
@@ -450,35 +420,6 @@ namespace UnityEngine
             return m_gameObject.GetComponentInChildren<T>();
         }
 
-        public T GetComponentInChildren<T>(bool includeInactive)
-        {
-            return m_gameObject.GetComponentInChildren<T>(includeInactive);
-        }
-
-        public T[] GetComponentsInChildren<T>()
-        {
-            return m_gameObject.GetComponentsInChildren<T>();
-        }
-
-        public T[] GetComponentsInChildren<T>(bool includeInactive)
-        {
-            return m_gameObject.GetComponentsInChildren<T>(includeInactive);
-        }
-
-        public void SendMessage(string methodName)
-        {
-            m_gameObject.SendMessage(methodName);
-        }
-
-        public void SendMessage(string methodName, object value)
-        {
-            m_gameObject.SendMessage(methodName, value);
-        }
-
-        public void SendMessage(string methodName, object value, SendMessageOptions options)
-        {
-            m_gameObject.SendMessage(methodName, value, options);
-        }
     }
 
     public class Behaviour : Component
@@ -503,11 +444,6 @@ namespace UnityEngine
                     Lifecycle.Send(this, value ? "OnEnable" : "OnDisable");
                 }
             }
-        }
-
-        public bool isActiveAndEnabled
-        {
-            get { return m_bEnabled && Lifecycle.IsLive(m_gameObject); }
         }
     }
 

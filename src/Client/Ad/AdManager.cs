@@ -8,7 +8,6 @@ using Client.Logic.GameMode;
 using Client.UI;
 using Client.UI.UICommon;
 using Client.Data;
-using Client.UI.UILib;
 
 namespace Client.Ad
 {

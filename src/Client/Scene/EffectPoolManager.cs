@@ -7,7 +7,7 @@ namespace Client.Scene
     using System.Collections.Generic;
     using UnityEngine;
 
-    internal class EffectPoolManager : Singleton<EffectPoolManager>
+    internal class EffectPoolManager : global::Common.Singleton<EffectPoolManager>
     {
         private Dictionary<string, Queue<GameObject>> m_dicQueueGameObjectEffect = new Dictionary<string, Queue<GameObject>>();
         private Dictionary<string, UnityEngine.Object> m_dictionaryEffect = new Dictionary<string, UnityEngine.Object>();

@@ -9,9 +9,7 @@ using UILib;
 using Effect;
 using norleTia.Audio;
 using Object = UnityEngine.Object;
-using Common.FormConfig;
 using Client.UI;
-using Client.GameLogic2;
 
 namespace Client.Scene
 {

@@ -4,6 +4,7 @@ using Client.Data;
 using Client.GameMain;
 using Client.Logic;
 using Game;
+using norleTia;
 using norleTia.Audio;
 using norleTia.Platform;
 using System.Collections;

@@ -9,7 +9,6 @@ using Client.UI.UICommon;
 using Client.Scene;
 using Client.Logic;
 using Client.GameMain;
-using Client.AchievementLogic;
 using Client.Ad;
 using Common;
 using norleTia;

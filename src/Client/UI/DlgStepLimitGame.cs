@@ -6,8 +6,6 @@ using Client.UI.UICommon;
 using Client.Logic.GameMode;
 using Client.Scene;
 using Client.Logic;
-using Client.PuzzleGame;
-using Client.Logic.Story;
 using Client.Data;
 using Game;
 using norleTia;

@@ -6,7 +6,6 @@ using Client.Data;
 using Client.GameMain;
 using Client.Logic;
 using Client.Logic.GameMode;
-using Client.UI.Table;
 using Client.UI.UICommon;
 using norleTia;
 using norleTia.Audio;
