@@ -202,9 +202,9 @@ public static class Program
     static void Click(GameObject go, Vector3? screenPoint)
     {
         Touch(screenPoint ?? s_uiCamera.WorldToScreenPoint(go.transform.position));
-        go.SendMessage("OnPress", true);
-        go.SendMessage("OnPress", false);
-        go.SendMessage("OnClick");
+        go.SendMessage("OnPress", true, SendMessageOptions.DontRequireReceiver);
+        go.SendMessage("OnPress", false, SendMessageOptions.DontRequireReceiver);
+        go.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
         Engine.RunFrame();
     }
 
@@ -291,12 +291,12 @@ public static class Program
             }
             string path = prefix + child.name;
             XUILabel label = child.GetComponent<XUILabel>();
-            if (null != label)
+            if (null != label && label.GetText().Length > 0)
             {
                 sb.AppendLine("  " + path + ": " + label.GetText());
             }
             XUISprite sprite = child.GetComponent<XUISprite>();
-            if (null != sprite)
+            if (null != sprite && !string.IsNullOrEmpty(sprite.SpriteName))
             {
                 sb.AppendLine("  " + path + " (" + sprite.SpriteName + ")");
             }

@@ -4,7 +4,7 @@ namespace Common
 {
     /// <summary>
     /// Cube coordinate of a board cell: m_nX + m_nY + m_nU = 0.
-    /// U is constant along a horizontal row, Y along the 60 degree line, X along the 120 degree line.
+    /// U is constant along a horizontal row.
     /// </summary>
     public class CVector3
     {

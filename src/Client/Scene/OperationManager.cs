@@ -52,9 +52,10 @@ namespace Client.Scene
                 }
 
                 CVector3 pos = new CVector3(nU, nX);
-                // Every tile needs a free board cell, and in the tutorial one of the step's cells.
+                // Every tile needs a free board cell. In the tutorial the last tile must also lie on
+                // one of the step's cells: the scripted piece's partner goes beside them.
                 if (!SceneManager.singleton.CanPlaceHexagon(pos)
-                    || (bCheckTarget && !TutorialManager.singleton.CheckTargetPosition(pos)))
+                    || (bCheckTarget && i == listItem.Count - 1 && !TutorialManager.singleton.CheckTargetPosition(pos)))
                 {
                     bValid = false;
                     break;

@@ -1,0 +1,54 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+
+namespace Game.Tests
+{
+    /// <summary>
+    /// Runs the built player as a child process with its own data folder and seed, feeding a
+    /// command script on standard input.
+    /// </summary>
+    public sealed class PlayerRun : IDisposable
+    {
+        public string DataDir { get; } = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
+
+        public string Run(string script, int seed = 1)
+        {
+            string config = new DirectoryInfo(AppContext.BaseDirectory).Parent.Parent.Name;
+            string dir = AppContext.BaseDirectory;
+            while (!Directory.Exists(Path.Combine(dir, "player")))
+            {
+                dir = Path.GetDirectoryName(dir.TrimEnd(Path.DirectorySeparatorChar));
+            }
+            string dll = Path.Combine(dir, "player", "bin", config, "net10.0", "Player.dll");
+            ProcessStartInfo info = new ProcessStartInfo("dotnet", $"\"{dll}\" --data \"{DataDir}\" --seed {seed}")
+            {
+                RedirectStandardInput = true,
+                RedirectStandardOutput = true,
+                UseShellExecute = false,
+            };
+            using (Process process = Process.Start(info))
+            {
+                process.StandardInput.Write(script.Replace("\r", ""));
+                process.StandardInput.Close();
+                string output = process.StandardOutput.ReadToEnd();
+                process.WaitForExit(60000);
+                return output;
+            }
+        }
+
+        public string ReadData(string relativePath)
+        {
+            string path = Path.Combine(DataDir, relativePath);
+            return File.Exists(path) ? File.ReadAllText(path) : "";
+        }
+
+        public void Dispose()
+        {
+            if (Directory.Exists(DataDir))
+            {
+                Directory.Delete(DataDir, true);
+            }
+        }
+    }
+}
