@@ -5,7 +5,8 @@ namespace Common
     /// <summary>
     /// Pointy-top hexagon geometry of the board under UnityGameEntry.MapHexagonRoot.
     /// Horizontal neighbours are HexagonDistance apart, diagonal ones (0.5 D, 1.5 S) apart.
-    /// The up-right neighbour keeps X, the up-left one keeps Y.
+    /// The up-left neighbour keeps X (the pieces' 120 degree direction), the up-right one keeps Y
+    /// (240 degrees), as SceneManager.CheckEmptySpace pairs them.
     /// </summary>
     public static class Hexagon
     {
@@ -14,8 +15,8 @@ namespace Common
 
         public static Vector3 GetHex3DPos(CVector3 pos, Space space = Space.Self)
         {
-            // U grows upwards row by row, X to the right.
-            Vector3 local = new Vector3(HexagonDistance * (pos.m_nX + pos.m_nU * 0.5f), 1.5f * HexagonSideLength * pos.m_nU, 0);
+            // U grows upwards row by row, X to the left.
+            Vector3 local = new Vector3(-HexagonDistance * (pos.m_nX + pos.m_nU * 0.5f), 1.5f * HexagonSideLength * pos.m_nU, 0);
             if (Space.World == space && null != UnityGameEntry.Instance && null != UnityGameEntry.Instance.MapHexagonRoot)
             {
                 return UnityGameEntry.Instance.MapHexagonRoot.TransformPoint(local);
@@ -34,7 +35,7 @@ namespace Common
                 local = UnityGameEntry.Instance.MapHexagonRoot.InverseTransformPoint(worldPos);
             }
             float u = local.y / (1.5f * HexagonSideLength);
-            float x = local.x / HexagonDistance - u * 0.5f;
+            float x = -local.x / HexagonDistance - u * 0.5f;
             float y = -x - u;
             // Cube rounding: the axis with the largest rounding error is derived from the others.
             int rx = Mathf.RoundToInt(x);
