@@ -14,7 +14,7 @@ namespace Game.Tests
 
         public string Run(string script, int seed = 1)
         {
-            string config = new DirectoryInfo(AppContext.BaseDirectory).Parent.Parent.Name;
+            string config = new DirectoryInfo(AppContext.BaseDirectory.TrimEnd(Path.DirectorySeparatorChar)).Parent.Name;
             string dir = AppContext.BaseDirectory;
             while (!Directory.Exists(Path.Combine(dir, "player")))
             {
@@ -35,6 +35,16 @@ namespace Game.Tests
                 process.WaitForExit(60000);
                 return output;
             }
+        }
+
+        /// <summary>
+        /// A player who has finished the tutorial: the start shows the home screen.
+        /// </summary>
+        public PlayerRun AfterTutorial()
+        {
+            Directory.CreateDirectory(DataDir);
+            File.WriteAllText(Path.Combine(DataDir, "playerprefs.txt"), "i\tTutorialStep\t100\ni\tIsFirstClassicRoundOver\t0\n");
+            return this;
         }
 
         public string ReadData(string relativePath)
