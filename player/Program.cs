@@ -264,6 +264,11 @@ public static class Program
                 sb.AppendLine("praise: " + tip.name);
             }
         }
+        if (!DlgScene.singleton.IsVisible())
+        {
+            Console.Write(sb.ToString() + "--\n");
+            return;
+        }
         List<string> cells = new List<string>();
         foreach (HexagonNode node in SceneManager.singleton.GetAllHexagonNodes())
         {
@@ -278,7 +283,7 @@ public static class Program
             piece.Add("L" + item.Level);
         }
         sb.AppendLine("piece: " + string.Join(" ", piece));
-        Console.Write(sb.ToString());
+        Console.Write(sb.ToString() + "--\n");
     }
 
     static void PrintWidgets(Transform parent, string prefix, StringBuilder sb)
@@ -299,6 +304,11 @@ public static class Program
             if (null != sprite && !string.IsNullOrEmpty(sprite.SpriteName))
             {
                 sb.AppendLine("  " + path + " (" + sprite.SpriteName + ")");
+            }
+            else if (null != child.GetComponent<XUIGroup>() && child.name.StartsWith("Sprite"))
+            {
+                // A mark drawn as a group of sprites, such as the new-record badge.
+                sb.AppendLine("  " + path);
             }
             PrintWidgets(child, path + "/", sb);
         }

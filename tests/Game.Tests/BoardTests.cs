@@ -26,12 +26,12 @@ screen
 place 0 -3
 wait 2
 screen
-").Split("[DlgController]");
-                Assert.Contains("board: 0,-1 L2; 0,0 L1\npiece: L1 L2", screens[1]);
+").Split("--\n");
+                Assert.Contains("board: 0,-1 L2; 0,0 L1\npiece: L1 L2", screens[0]);
                 // Over an occupied cell, and half off the board, the piece goes back to the hand.
+                Assert.Contains("board: 0,-1 L2; 0,0 L1\npiece: L1 L2", screens[1]);
                 Assert.Contains("board: 0,-1 L2; 0,0 L1\npiece: L1 L2", screens[2]);
-                Assert.Contains("board: 0,-1 L2; 0,0 L1\npiece: L1 L2", screens[3]);
-                Assert.Contains("board: 0,-1 L2; 0,-3 L1; 0,0 L1; 1,-3 L2\n", screens[4]);
+                Assert.Contains("board: 0,-1 L2; 0,-3 L1; 0,0 L1; 1,-3 L2\n", screens[3]);
             }
         }
     }

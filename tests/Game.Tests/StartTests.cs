@@ -41,7 +41,7 @@ click DlgTip/AnchorMiddle/AnimationMiddle/Button_EnumGroup
 wait 1
 screen
 ");
-                string[] screens = screen.Split("board:");
+                string[] screens = screen.Split("--\n");
                 Assert.Contains("[DlgLogin]", screens[0]);
                 Assert.Contains("LabelGold: 0", screens[0]);
                 Assert.Contains("Play Classic to earn Honey Gold!", screens[0]);

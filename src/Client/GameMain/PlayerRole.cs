@@ -1,4 +1,7 @@
+using Client.Common;
+using Client.Logic;
 using Common;
+using norleTia;
 
 namespace Client.GameMain
 {
@@ -34,9 +37,18 @@ namespace Client.GameMain
             set { m_nStepLimitLostNum = value; }
         }
 
+        /// <summary>
+        /// A score above the best one is the new record, except in the step-limit levels, whose
+        /// score runs on from level to level.
+        /// </summary>
         public void AddScore(uint score)
         {
             m_unScore += score;
+            if (m_unScore > UserOptions.Singleton.BestScore
+                && GameLogicManager.singleton.GameMode != EnumGameModeType.EnumGameMode_SetpLimit)
+            {
+                UserOptions.Singleton.BestScore = m_unScore;
+            }
         }
 
         /// <summary>
