@@ -47,6 +47,16 @@ namespace Game.Tests
             return this;
         }
 
+        /// <summary>
+        /// A saved wallet of the given gold.
+        /// </summary>
+        public PlayerRun WithGold(int gold)
+        {
+            Directory.CreateDirectory(Path.Combine(DataDir, "config", "user"));
+            File.WriteAllText(Path.Combine(DataDir, "config", "user", "useroptionscfg.xml"), "<root>\n<element id=\"gold\" value=\"" + gold + "\"/>\n</root>\n");
+            return this;
+        }
+
         public string ReadData(string relativePath)
         {
             string path = Path.Combine(DataDir, relativePath);

@@ -301,6 +301,8 @@ namespace Client.GameMain
 			Client.Scene.HexagonItemPool.DeleteHexagonItem(scene_manager.NodeToolUsed.hexagonItem);
 			
 			scene_manager.Remove(new List<HexagonNode>() { scene_manager.NodeToolUsed });
+			// A merge made by the new colour starts its own count, as a drop or a switch does.
+			ScoreManager.singleton.ClearScoreList();
 			scene_manager.AddHexagon(new List<HexagonNode>() { new_node });
 
 

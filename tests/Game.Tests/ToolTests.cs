@@ -1,0 +1,47 @@
+using Xunit;
+
+namespace Game.Tests
+{
+    public class ToolTests
+    {
+        const string ClassicWithOneDrop = "wait 1\nclick DlgLogin/Button_Entry/Button_ClassicEntry\nwait 1\nplace 0 0\nwait 2\n";
+        const string Destroy = "click DlgController/AnchorBottomLeft/Items/Button_Destroy\nwait 1\n";
+
+        [Fact]
+        public void ClearOneRemovesTheTappedTileForGold()
+        {
+            using (PlayerRun run = new PlayerRun().AfterTutorial().WithGold(500))
+            {
+                string[] screens = run.Run(ClassicWithOneDrop + Destroy + @"tapcell DlgController/FullScreen_ItemUse 0 0
+wait 2
+screen
+click DlgTop/Anchor_TopRight/Button_Pause
+click DlgPause/Anchor_Middle/Button_Home
+wait 1
+screen
+").Split("--\n");
+                Assert.Contains("board: 0,-1 L2\n", screens[0]);
+                // The next use of the same tool costs twice as much.
+                Assert.Contains("LabelClearOneGoldNeed: 100\n", screens[0]);
+                Assert.Contains("LabelChangeColorGoldNeed: 50\n", screens[0]);
+                Assert.Contains("LabelGold: 450\n", screens[1]);
+            }
+        }
+
+        [Fact]
+        public void ToolIsRefusedWhenGoldIsShort()
+        {
+            using (PlayerRun run = new PlayerRun().AfterTutorial().WithGold(10))
+            {
+                string[] screens = run.Run(ClassicWithOneDrop + Destroy + @"screen
+tapcell DlgController/FullScreen_ItemUse 0 0
+wait 2
+screen
+").Split("--\n");
+                Assert.Contains("Not enough Honey Gold", screens[0]);
+                Assert.Contains("board: 0,-1 L2; 0,0 L1\n", screens[1]);
+                Assert.Contains("Label_Gold: 10\n", screens[1]);
+            }
+        }
+    }
+}
