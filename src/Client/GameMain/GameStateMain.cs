@@ -11,6 +11,9 @@ namespace Client.GameMain
     {
         public override void OnEnter()
         {
+            // The level map and its bars give way to the game.
+            DlgStepLimitLevel.singleton.SetVisible(false);
+            DlgStart.singleton.SetVisible(false);
             DlgBackGround.singleton.SetVisible(true);
             DlgScene.singleton.SetVisible(true);
             DlgController.singleton.SetVisible(true);
