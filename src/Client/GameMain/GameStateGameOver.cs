@@ -31,6 +31,9 @@ namespace Client.GameMain
 
         public override void OnLeave()
         {
+            // The round's top bar goes too, so the next round shows its own level and target.
+            DlgStepLimitGame.singleton.SetVisible(false);
+            DlgTop.singleton.SetVisible(false);
             DlgGameOver.singleton.SetVisible(false);
             DlgStepLimitVictory.singleton.SetVisible(false);
             DlgStepLimitLost.singleton.SetVisible(false);

@@ -41,10 +41,9 @@ namespace Client.UI
             int nLevel = m_nextlevel - 1;
             if (nLevel > 0 && nLevel % 5 == 0)
             {
-                // The key is built from m_nextlevel, while SetLevelProgress reads it from the
-                // history level number. The default of 1 counts a missing key as already
-                // collected, so only an explicit stored 0 opens a gift.
-                if (PlayerPrefs.GetInt("Level" + m_nextlevel + "HaveGottenBonus" , 1) ==0)
+                // The key is the cleared level's, as the win stores it. The default of 1 counts a
+                // missing key as already collected, so only an explicit stored 0 opens a gift.
+                if (PlayerPrefs.GetInt("Level" + nLevel + "HaveGottenBonus" , 1) ==0)
                 {
                     m_bNeedOpenGift = true;
                 }

@@ -780,6 +780,9 @@ namespace Client.Logic.GameMode
                 m_bHaveMoved = false;
                 m_bCurrentWin = false;
                 m_bCurrentOver = false;
+                // Bought and watched extra steps are counted per level.
+                m_buyStepCount = 0;
+                m_watchAdCount = 0;
                 // Reset to false. The value is set for real by CheckGameOver before OnGameLost
                 // reads it.
                 m_bHasEmptyPlace = false;
