@@ -181,7 +181,7 @@ namespace Client.UI
             int iRemainingWatchTimesToday = AdManager.singleton.GetRemainingWatchAdTimesToday(AdType.BuyHoneyGold);
             int iMaxWatchAdTimes = AdManager.singleton.GetMaxWatchAdTimesEveryday(AdType.BuyHoneyGold);
 
-            if (iRemainingWatchTimesToday == iMaxWatchAdTimes)
+            if (iRemainingWatchTimesToday == 0)
             {
                 uiBehaviour.m_SpriteAdLogo.SetSprite("icon_video_disabled");
                 uiBehaviour.m_Sprite_WatchAdButtonBg.SetSprite("btn_ad_disabled");
@@ -217,6 +217,8 @@ namespace Client.UI
                 {
                     if (AdManager.singleton.CanPlayAd(AdType.BuyHoneyGold))
                     {
+                        // Only a ready ad, past its cool-down, can be tapped.
+                        uiBehaviour.m_Button_GetItForFree.CachedGameObject.GetComponent<BoxCollider>().enabled = true;
                         uiBehaviour.m_Label_WatchTimes.SetVisible(true);
                         uiBehaviour.m_Label_GetWithAd.SetVisible(true);
                         uiBehaviour.m_Label_Countdown.SetVisible(false);
