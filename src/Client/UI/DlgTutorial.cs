@@ -23,15 +23,15 @@ namespace Client.UI
 
         private bool OnMaskClick(IXUIObject iXUIObject)
         {
-            // This compares the stored start time, not the time elapsed, with 2 seconds. Otherwise
-            // a click more than 2 seconds after the start closes the dialog, and an earlier click
-            // does nothing.
+            // With no bang guide running (start time 0) the click belongs to the tutorial.
+            // During the bang guide, a click more than 2 seconds after its start closes it.
             if (this.m_fBeginBangGuideTime < 2f)
             {
                 global::Common.Singleton<TutorialManager>.singleton.OnMaskClick();
             }
             else if ((Time.time - this.m_fBeginBangGuideTime) > 2f)
             {
+                this.m_fBeginBangGuideTime = 0f;
                 base.SetVisible(false);
                 return true;
             }
@@ -71,6 +71,7 @@ namespace Client.UI
         private IEnumerator DelayCloseBangGuide()
         {
             yield return new WaitForSeconds(4f);
+            this.m_fBeginBangGuideTime = 0f;
             base.SetVisible(false);
         }
 
