@@ -300,6 +300,11 @@ public static class Program
             {
                 sb.AppendLine("  " + path + ": " + label.GetText());
             }
+            XUICheckBox checkBox = child.GetComponent<XUICheckBox>();
+            if (null != checkBox)
+            {
+                sb.AppendLine("  " + path + (checkBox.bChecked ? " [x]" : " [ ]"));
+            }
             XUISprite sprite = child.GetComponent<XUISprite>();
             if (null != sprite && !string.IsNullOrEmpty(sprite.SpriteName))
             {

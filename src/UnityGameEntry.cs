@@ -202,8 +202,7 @@ public class UnityGameEntry : MonoBehaviour
     }    
 
     /// <summary>
-    /// Holds the mute state captured on focus loss, and restores it on regain or quit. Before the
-    /// first focus loss it defaults to false, meaning unmuted.
+    /// Holds the mute state captured on focus loss, and restores it on regain or quit.
     /// </summary>
     bool m_bRecordAudioMuted = false;
     bool m_isFocus = true;
@@ -238,6 +237,7 @@ public class UnityGameEntry : MonoBehaviour
 
     void OnApplicationFocus(bool isFocus)
     {
+        bool bWasFocused = m_isFocus;
         m_isFocus = isFocus;
 
         try
@@ -250,9 +250,10 @@ public class UnityGameEntry : MonoBehaviour
                 ClientMain.singleton.SaveData();
                 m_bRecordAudioMuted = AudioManager.singleton.IsMuted;
             }
-            else
+            else if (!bWasFocused)
             {
-                // On regaining focus, the mute state recorded at the last focus loss is reapplied.
+                // On regaining focus, the mute state recorded at the last focus loss is reapplied;
+                // a regain with no loss before it (as at start-up) keeps the saved choice.
                 AudioManager.singleton.IsMuted = m_bRecordAudioMuted;
             }
         }

@@ -628,7 +628,7 @@ namespace norleTia
             SecurityElement elementFirstLoginTime = new SecurityElement("element");
             elementFirstLoginTime.AddAttribute("id", "firstlogintime");
             // Stored in a fixed format so DateTime.Parse can read it back.
-            elementFirstLoginTime.AddAttribute("value", m_dateTimeFirstLogin.ToLocalTime().ToString("yyyy-MM-dd HH:mm:ss"));
+            elementFirstLoginTime.AddAttribute("value", m_dateTimeFirstLogin.ToString("yyyy-MM-dd HH:mm:ss"));
             root.AddChild(elementFirstLoginTime);
 
             SecurityElement elementHasInvitedByFB = new SecurityElement("element");

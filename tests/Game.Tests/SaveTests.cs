@@ -1,0 +1,43 @@
+using Xunit;
+
+namespace Game.Tests
+{
+    public class SaveTests
+    {
+        [Fact]
+        public void ClassicBoardAndScoreComeBackAfterQuit()
+        {
+            using (PlayerRun run = new PlayerRun().AfterTutorial())
+            {
+                string before = run.Run("wait 1\nclick DlgLogin/Button_Entry/Button_ClassicEntry\nwait 1\nplace 0 0\nwait 2\nplace 1 -1\nwait 2\nplace 1 0\nwait 3\nscreen\nquit\n");
+                Assert.Contains("board: 0,-1 L2; 1,0 L2; 2,-1 L2\n", before);
+                string after = run.Run("wait 1\nclick DlgLogin/Button_Entry/Button_ClassicEntry\nwait 1\nscreen\n", 2);
+                Assert.Contains("Label_Score: 50\n", after);
+                Assert.Contains("board: 0,-1 L2; 1,0 L2; 2,-1 L2\n", after);
+            }
+        }
+
+        [Fact]
+        public void GoldAndSoundAreKeptAfterRestart()
+        {
+            using (PlayerRun run = new PlayerRun().AfterTutorial())
+            {
+                run.Run(@"wait 1
+click DlgLogin/Button_Entry/Button_WatchAd
+wait 1
+click DlgBuyGold/Anchor_BuyGold/ButtonGrid/Button_WatchAd/Button_GetItForFree
+wait 1
+click DlgTip/AnchorMiddle/AnimationMiddle/Button_EnumGroup
+click DlgBuyGold/Anchor_BuyGold/ButtonGrid/Button_Close
+click DlgLogin/AnchorTopRight/AnimationTop/CheckBox_Sound
+quit
+");
+                // Unity tells a starting app it has the focus; that keeps the saved sound choice.
+                string after = run.Run("wait 1\nfocus true\nscreen\nquit\n");
+                Assert.Contains("LabelGold: 100\n", after);
+                Assert.Contains("CheckBox_Sound [x]\n", after);
+                Assert.Contains("id=\"mutesound\"\nvalue=\"1\"", run.ReadData("config/user/useroptionscfg.xml"));
+            }
+        }
+    }
+}
