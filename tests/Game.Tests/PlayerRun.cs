@@ -52,8 +52,16 @@ namespace Game.Tests
         /// </summary>
         public PlayerRun WithGold(int gold)
         {
+            return WithOptions("<element id=\"gold\" value=\"" + gold + "\"/>");
+        }
+
+        /// <summary>
+        /// Saved user options, as the game writes them.
+        /// </summary>
+        public PlayerRun WithOptions(string elements)
+        {
             Directory.CreateDirectory(Path.Combine(DataDir, "config", "user"));
-            File.WriteAllText(Path.Combine(DataDir, "config", "user", "useroptionscfg.xml"), "<root>\n<element id=\"gold\" value=\"" + gold + "\"/>\n</root>\n");
+            File.WriteAllText(Path.Combine(DataDir, "config", "user", "useroptionscfg.xml"), "<root>\n" + elements + "\n</root>\n");
             return this;
         }
 

@@ -45,6 +45,20 @@ screen
         }
 
         [Fact]
+        public void EnergyRefillsForTheTimeTheGameWasClosed()
+        {
+            // Five points left 20 minutes ago: three 6-minute refills, 4 minutes into the next.
+            string closedAt = System.DateTime.Now.AddMinutes(-20).ToString("yyyy-MM-dd HH:mm:ss");
+            using (PlayerRun run = new PlayerRun().AfterTutorial().WithOptions(
+                "<element id=\"energycount\" value=\"5\"/>\n<element id=\"lastrecordtime\" value=\"" + closedAt + "\"/>"))
+            {
+                string screen = run.Run("wait 1\nclick DlgLogin/Button_Entry/Button_StepLimitEntry\nwait 1\nscreen\n");
+                Assert.Contains("Label_EnergyCount: 8\n", screen);
+                Assert.Matches("Label_Time: 0(3:[45]|4:00)", screen);
+            }
+        }
+
+        [Fact]
         public void UnpaidPackAddsNoGold()
         {
             using (PlayerRun run = new PlayerRun().AfterTutorial().WithGold(30))
