@@ -29,7 +29,8 @@ namespace Game.Tests
             {
                 string screen = run.Run(OpenMap + "click DlgStepLimitLevel/Map/LevelList/Level1/ButtonLevel\n" + GuideInLevel
                     + "screen\n" + ClassicTests.FillBoard(3)
-                    + "wait 8\nscreen\nclick DlgStepLimitVictory/Popup/Button_Close\nwait 1\nclick DlgLogin/Button_Entry/Button_StepLimitEntry\nwait 3\nscreen\n");
+                    + "wait 8\nscreen\nclick DlgStepLimitVictory/Popup/Button_Close\nwait 1\nclick DlgLogin/Button_Entry/Button_StepLimitEntry\nwait 3\nscreen\n"
+                    + "click DlgStepLimitLevel/Map/LevelList/Level2/ButtonLevel\nwait 2\nclick DlgStart/AnchorMiddle/AnimationMiddle/ButtonStepLimitPlay\nwait 3\nplace 0 0\nwait 2\nscreen\n");
                 string[] screens = screen.Split("--\n");
                 Assert.Contains("Label_StepCount: 20\n", screens[0]);
                 Assert.Contains("LevelTarget/LabelTargetNum: [FFDC66]Target [-] 150\n", screens[0]);
@@ -41,6 +42,8 @@ namespace Game.Tests
                 Assert.Contains("Level1/SpriteBg (levelicon_03)", screens[2]);
                 Assert.Contains("Level2/SpriteBg (levelicon_01)", screens[2]);
                 Assert.Contains("Level3/SpriteBg (levelicon_02)", screens[2]);
+                // The next level takes drops.
+                Assert.Contains("Label_StepCount: 19\n", screens[3]);
             }
         }
 

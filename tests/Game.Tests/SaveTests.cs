@@ -5,15 +5,21 @@ namespace Game.Tests
     public class SaveTests
     {
         [Fact]
-        public void ClassicBoardAndScoreComeBackAfterQuit()
+        public void ClassicBoardAndScoreComeBackAfterQuitOnce()
         {
             using (PlayerRun run = new PlayerRun().AfterTutorial())
             {
                 string before = run.Run("wait 1\nclick DlgLogin/Button_Entry/Button_ClassicEntry\nwait 1\nplace 0 0\nwait 2\nplace 1 -1\nwait 2\nplace 1 0\nwait 3\nscreen\nquit\n");
                 Assert.Contains("board: 0,-1 L2; 1,0 L2; 2,-1 L2\n", before);
-                string after = run.Run("wait 1\nclick DlgLogin/Button_Entry/Button_ClassicEntry\nwait 1\nscreen\n", 2);
-                Assert.Contains("Label_Score: 50\n", after);
-                Assert.Contains("board: 0,-1 L2; 1,0 L2; 2,-1 L2\n", after);
+                // The resumed game played to its end; the next classic game starts empty and is saved.
+                string[] after = run.Run("wait 1\nclick DlgLogin/Button_Entry/Button_ClassicEntry\nwait 1\nscreen\n" + ClassicTests.FillBoard(40)
+                    + "wait 8\nclick DlgGameOver/Popup/Button_Close\nwait 1\nclick DlgLogin/Button_Entry/Button_ClassicEntry\nwait 1\nscreen\nplace 0 0\nwait 2\nquit\n", 2).Split("--\n");
+                Assert.Contains("Label_Score: 50\n", after[0]);
+                Assert.Contains("board: 0,-1 L2; 1,0 L2; 2,-1 L2\n", after[0]);
+                Assert.Contains("Label_Score: 0\n", after[1]);
+                Assert.Contains("board: \n", after[1]);
+                string next = run.Run("wait 1\nclick DlgLogin/Button_Entry/Button_ClassicEntry\nwait 1\nscreen\n", 3);
+                Assert.Contains("board: -1,1 L2; 0,0 L1\n", next);
             }
         }
 

@@ -1,6 +1,8 @@
+using Client.Common;
 using Client.Logic;
 using Client.Scene;
 using Client.UI;
+using norleTia;
 
 namespace Client.GameMain
 {
@@ -19,6 +21,15 @@ namespace Client.GameMain
             DlgController.singleton.SetVisible(true);
             // DlgTop hands over to DlgStepLimitGame in step-limit mode.
             DlgTop.singleton.SetVisible(true);
+            // An earlier round or the tutorial hid the drop area when it ended; the tutorial also shows
+            // its target where a classic game shows the best score.
+            DlgController.singleton.uiBehaviour.m_Group_Mask.SetVisible(true);
+            if (GameLogicManager.singleton.GameMode == EnumGameModeType.EnumGameMode_Classic)
+            {
+                DlgTop.singleton.uiBehaviour.m_Label_BestScore.SetVisible(true);
+                DlgTop.singleton.uiBehaviour.m_AnimationTarget.SetVisible(false);
+                UserOptions.Singleton.IsLastGameOver = false;
+            }
 
             PlayerRole.singleton.Reset();
             SceneManager.singleton.Clear();

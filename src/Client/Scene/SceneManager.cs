@@ -834,10 +834,12 @@ namespace Client.Scene
                 list = GameSaveMgr.Singleton.ListClassicData;
 
                 // 先需要判断是不是需要引导,非引导数据下才执行相应操作
-                if (null != list && UserOptions.Singleton.Step > 0)
+                if (null != list && list.Count > 0 && UserOptions.Singleton.Step > 0)
                 {
                     PlayerRole.singleton.AddScore((uint)GameSaveMgr.Singleton.Score);
                     SetMapData(list);
+                    // The launch save is resumed once; later classic games start empty.
+                    list.Clear();
                 }
 
             }else if (gameMode == EnumGameModeType.EnumGameMode_SetpLimit)
