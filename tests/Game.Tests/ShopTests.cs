@@ -40,6 +40,7 @@ screen
                 Assert.Contains("Label_Time: 05:59\n", screens[0]);
                 Assert.Contains("Label_EnergyCount: 10\n", screens[1]);
                 Assert.Contains("Label_Time: Full\n", screens[1]);
+                Assert.Contains("LabelGold: 50\n", screens[1]);
                 Assert.Contains("LabelGold: 50\n", screens[2]);
             }
         }
@@ -96,6 +97,8 @@ wait 1
 screen
 click DlgTip/AnchorMiddle/AnimationMiddle/Button_EnumGroup
 click DlgBuyGold/Anchor_BuyGold/ButtonGrid/Button_Close
+wait 1
+screen
 click DlgLogin/Button_Entry/Button_ClassicEntry
 wait 1
 screen
@@ -106,7 +109,9 @@ screen
                 // A second try inside the cool-down is turned away.
                 Assert.Contains("Label_Countdown: 03:00\n", screens[2]);
                 Assert.DoesNotContain("You got 100 Honey Gold!", screens[2]);
-                Assert.Contains("Anchor_TopLeft/Label_Gold: 100\n", screens[3]);
+                // The home screen shows the new gold at once.
+                Assert.Contains("LabelGold: 100\n", screens[3]);
+                Assert.Contains("Anchor_TopLeft/Label_Gold: 100\n", screens[4]);
             }
         }
     }

@@ -1,5 +1,6 @@
 using Client.Common;
 using Client.Logic;
+using Client.UI;
 using Common;
 using norleTia;
 
@@ -20,12 +21,32 @@ namespace Client.GameMain
         }
 
         /// <summary>
-        /// Kept by UserOptions, so it is not touched by Reset.
+        /// Kept by UserOptions, so it is not touched by Reset. The dialogs on screen that show
+        /// gold follow it.
         /// </summary>
         public uint Gold
         {
             get { return m_unGold; }
-            set { m_unGold = value; }
+            set
+            {
+                m_unGold = value;
+                if (DlgLogin.singleton.IsVisible())
+                {
+                    DlgLogin.singleton.Refresh();
+                }
+                if (DlgStart.singleton.IsVisible())
+                {
+                    DlgStart.singleton.Refresh();
+                }
+                if (DlgTop.singleton.IsVisible())
+                {
+                    DlgTop.singleton.ForceRefresh();
+                }
+                if (DlgStepLimitGame.singleton.IsVisible())
+                {
+                    DlgStepLimitGame.singleton.RefreshGold();
+                }
+            }
         }
 
         /// <summary>

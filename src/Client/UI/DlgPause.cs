@@ -90,6 +90,9 @@ namespace Client.UI
             DlgController.singleton.Reset();
             GameLogicManager.singleton.ReStart();
             DlgController.singleton.ClearAllTempItemInfo();
+            // The score and the tool prices were reset above.
+            DlgTop.singleton.ForceRefresh();
+            DlgController.singleton.Refresh();
             if(UserOptions.Singleton.IsFirstStartGame){
                 PluginToolWrapper.singleton.UmengEventEnd("FirstRoundTime");
                 PluginToolWrapper.singleton.EventStream_Level_played(2,"firstroundtime");
