@@ -1286,6 +1286,12 @@ namespace Client.Logic
         /// </summary>
         public void OnMaskClick()
         {
+            // A tap on a shown tip moves on now, so the tip's own move 2 s later is dropped, as
+            // EndSpeaking does. Tip eight is left to close itself, since a tap does not close it.
+            if (HaveShownTip && !(TutorialStep == 5 && TipSequence == 8))
+            {
+                m_dlgTutorial.StopAllCoroutines();
+            }
             if (TutorialStep == 2)
             {
                 if (!HaveShownTip)
