@@ -21,8 +21,8 @@ namespace Client.GameMain
             DlgController.singleton.SetVisible(true);
             // DlgTop hands over to DlgStepLimitGame in step-limit mode.
             DlgTop.singleton.SetVisible(true);
-            // An earlier round or the tutorial hid the drop area when it ended; the tutorial also shows
-            // its target where a classic game shows the best score.
+            // An earlier round or the tutorial hid the drop area when it ended; the tutorial also
+            // shows its target where a classic game shows the best score.
             DlgController.singleton.uiBehaviour.m_Group_Mask.SetVisible(true);
             if (GameLogicManager.singleton.GameMode == EnumGameModeType.EnumGameMode_Classic)
             {
