@@ -45,7 +45,8 @@ wait 2
             using (PlayerRun run = new PlayerRun())
             {
                 string[] screens = run.Run(ScriptedSteps + ClassicTests.FillBoard(3) + "wait 8\nscreen\n"
-                    + "click DlgGameOver/Popup/Button_Close\nwait 1\nclick DlgLogin/Button_Entry/Button_ClassicEntry\nwait 1\nplace 0 0\nwait 2\nscreen\n").Split("--\n");
+                    + "click DlgGameOver/Popup/Button_Close\nwait 1\nclick DlgLogin/Button_Entry/Button_ClassicEntry\nwait 1\nplace 0 0\nwait 2\nscreen\n"
+                    + "click DlgTop/Anchor_TopRight/Button_Pause\nwait 1\nscreen\n").Split("--\n");
                 // A tip tapped after it has typed out is followed by the next tip in full.
                 Assert.Contains("LabelTip: A merged tile can merge again with its neighbours. That makes a combo!\n", screens[0]);
                 // The turned pair chains both merges into a 3 with a bomblet.
@@ -58,6 +59,8 @@ wait 2
                 Assert.Contains("board: -1,0 L2; 0,0 L2\n", screens[4]);
                 Assert.Contains("Label_BestScore: [FFDC66]Best[-] 535\n", screens[4]);
                 Assert.DoesNotContain("Target", screens[4]);
+                // Its pause button, hidden by the tutorial's last round, opens the pause menu.
+                Assert.Contains("[DlgPause]", screens[5]);
                 string home = run.Run("wait 1\nscreen\n");
                 Assert.Contains("[DlgLogin]", home);
                 Assert.DoesNotContain("[DlgTutorial]", home);

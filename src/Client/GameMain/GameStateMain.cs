@@ -22,12 +22,13 @@ namespace Client.GameMain
             // DlgTop hands over to DlgStepLimitGame in step-limit mode.
             DlgTop.singleton.SetVisible(true);
             // An earlier round or the tutorial hid the drop area when it ended; the tutorial also
-            // shows its target where a classic game shows the best score.
+            // shows its target where a classic game shows the best score, and hides the pause button.
             DlgController.singleton.uiBehaviour.m_Group_Mask.SetVisible(true);
             if (GameLogicManager.singleton.GameMode == EnumGameModeType.EnumGameMode_Classic)
             {
                 DlgTop.singleton.uiBehaviour.m_Label_BestScore.SetVisible(true);
                 DlgTop.singleton.uiBehaviour.m_AnimationTarget.SetVisible(false);
+                DlgTop.singleton.uiBehaviour.m_Button_Pause.SetVisible(true);
                 UserOptions.Singleton.IsLastGameOver = false;
             }
 
