@@ -120,9 +120,8 @@ namespace norleTia
                     sFilePath = string.Format("{0}/{1}{2}.xml", Application.persistentDataPath, cStepLimitSavePath, GameModeStepLimit.Singleton.CurrentLevel);
                 }
 
-                // This aliases the member list, so the Add calls below with bBuildCache grow the
-                // cached list itself; it is not cleared here, so repeated saves append duplicates
-                // until ReadData clears it.
+                // This aliases the member list, so the Add calls below with bBuildCache fill the
+                // cached list itself.
                 nodeStepLimiteData = list_stepLimit_data;
             }
             else if (GameLogicManager.singleton.GameMode == EnumGameModeType.EnumGameMode_Classic)
@@ -131,6 +130,9 @@ namespace norleTia
                 sFilePath = string.Format("{0}/{1}", Application.persistentDataPath, cClassicSavePath);
                 nodeStepLimiteData = list_classic_data_;
             }
+            // A rebuilt cache holds this save's board alone.
+            if (bBuildCache)
+                nodeStepLimiteData.Clear();
 
             string sDirName = Path.GetDirectoryName(sFilePath);
             if (!Directory.Exists(sDirName))
@@ -271,8 +273,7 @@ namespace norleTia
                 int level = 0;
                 EnumBombletType bombType = EnumBombletType.eBombletType_Undefined;
                 EnumBombletDir bombDir = EnumBombletDir.eBombletDir_Undefined;
-                // Any missing or non-numeric attribute makes int.Parse throw; the continue then
-                // goes through finally.
+                // Any missing or non-numeric attribute makes int.Parse throw, and the row is skipped.
                 try
                 {
                     x = int.Parse(strX);
@@ -286,13 +287,8 @@ namespace norleTia
                 {
                     continue;
                 }
-                finally
-                {
-                    // Because this is in finally, a row is added even when parsing failed, holding
-                    // the values read before the failure and defaults for the rest.
-                    NodeInfo nodeStru = new NodeInfo(x, y, u, level, bombType, bombDir);
-                    mapData.Add(nodeStru);
-                }
+                NodeInfo nodeStru = new NodeInfo(x, y, u, level, bombType, bombDir);
+                mapData.Add(nodeStru);
             }
 
             return mapData;

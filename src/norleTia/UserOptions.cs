@@ -353,12 +353,11 @@ namespace norleTia
         /// </summary>
         public void SetFirstLoginTime()
         {
-            // With no stored value the default is now, so the very first call returns early and
-            // the share flag is not reset.
+            // With no stored value the first call stores today.
             string strTime= PlayerPrefs.GetString("IsFirstLoginEveryDay", System.DateTime.Now.ToString());
             // Compares only the day of the year, so the same day in a different year counts as the
             // same day.
-            if (DateTime.Parse(strTime).DayOfYear == DateTime.Now.DayOfYear)
+            if (PlayerPrefs.HasKey("IsFirstLoginEveryDay") && DateTime.Parse(strTime).DayOfYear == DateTime.Now.DayOfYear)
                 return;
 
             // On a new day the share flag is cleared and today is stored as the last login day.

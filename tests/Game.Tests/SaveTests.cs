@@ -1,3 +1,4 @@
+using System.IO;
 using Xunit;
 
 namespace Game.Tests
@@ -20,6 +21,21 @@ namespace Game.Tests
                 Assert.Contains("board: \n", after[1]);
                 string next = run.Run("wait 1\nclick DlgLogin/Button_Entry/Button_ClassicEntry\nwait 1\nscreen\n", 3);
                 Assert.Contains("board: -1,1 L2; 0,0 L1\n", next);
+            }
+        }
+
+        [Fact]
+        public void SavedRowWithAMissingValueIsLeftOut()
+        {
+            using (PlayerRun run = new PlayerRun().AfterTutorial())
+            {
+                File.AppendAllText(Path.Combine(run.DataDir, "playerprefs.txt"), "i\tClassicStep\t3\n");
+                run.WithOptions("<element id=\"islastgameover\" value=\"0\"/>");
+                File.WriteAllText(Path.Combine(run.DataDir, "config", "user", "userclassicdata.xml"), "<root>\n<Map score=\"20\" remainstepcount=\"0\">\n"
+                    + "<Row X=\"0\" Y=\"-1\" U=\"1\" Level=\"2\" BombType=\"0\" BombDir=\"0\"/>\n<Row X=\"1\" Y=\"0\" U=\"-1\" Level=\"3\" BombType=\"1\"/>\n</Map>\n</root>\n");
+                string screen = run.Run("wait 1\nclick DlgLogin/Button_Entry/Button_ClassicEntry\nwait 1\nscreen\n");
+                Assert.Contains("Label_Score: 20\n", screen);
+                Assert.Contains("board: 0,-1 L2\n", screen);
             }
         }
 

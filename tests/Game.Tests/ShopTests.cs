@@ -57,6 +57,15 @@ screen
                 Assert.Contains("Label_EnergyCount: 8\n", screen);
                 Assert.Matches("Label_Time: 0(3:[45]|4:00)", screen);
             }
+            // One point short, 8 minutes ago: the refill fills it, and no countdown runs.
+            closedAt = System.DateTime.Now.AddMinutes(-8).ToString("yyyy-MM-dd HH:mm:ss");
+            using (PlayerRun run = new PlayerRun().AfterTutorial().WithOptions(
+                "<element id=\"energycount\" value=\"9\"/>\n<element id=\"lastrecordtime\" value=\"" + closedAt + "\"/>"))
+            {
+                string screen = run.Run("wait 1\nclick DlgLogin/Button_Entry/Button_StepLimitEntry\nwait 1\nscreen\n");
+                Assert.Contains("Label_EnergyCount: 10\n", screen);
+                Assert.Contains("Label_Time: Full\n", screen);
+            }
         }
 
         [Fact]

@@ -16,6 +16,8 @@ namespace Game.Tests
                 Assert.Contains("board: -1,1 L1; 1,-1 L1", screen);
                 Assert.Contains("piece: L1", screen);
                 Assert.Contains("UmengEvent FirstStart", run.ReadData("player.log"));
+                // The day of this first login is stored for the daily share reset.
+                Assert.Contains("IsFirstLoginEveryDay", run.ReadData("playerprefs.txt"));
             }
         }
 

@@ -39,6 +39,27 @@ screen
         }
 
         [Fact]
+        public void ClearOneOnAnEmptyCellWaitsForATile()
+        {
+            using (PlayerRun run = new PlayerRun().AfterTutorial().WithGold(500))
+            {
+                string[] screens = run.Run(ClassicWithOneDrop + "click DlgController/AnchorBottomLeft/Items/Button_Switch\nwait 1\n"
+                    + "tapcell DlgController/FullScreen_ItemUse 0 -1\nwait 1\n" + Destroy + @"tapcell DlgController/FullScreen_ItemUse 1 1
+wait 2
+screen
+tapcell DlgController/FullScreen_ItemUse 0 0
+wait 2
+screen
+").Split("--\n");
+                Assert.Contains("board: 0,-1 L2; 0,0 L1\n", screens[0]);
+                Assert.Contains("Label_Gold: 500\n", screens[0]);
+                Assert.Contains("board: 0,-1 L2\n", screens[1]);
+                Assert.Contains("Label_Gold: 450\n", screens[1]);
+                Assert.DoesNotContain("Exception", run.ReadData("player.log"));
+            }
+        }
+
+        [Fact]
         public void ToolIsRefusedWhenGoldIsShort()
         {
             using (PlayerRun run = new PlayerRun().AfterTutorial().WithGold(10))

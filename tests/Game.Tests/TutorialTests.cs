@@ -40,6 +40,17 @@ wait 2
 ";
 
         [Fact]
+        public void TutorialResumedAtItsSecondStepShowsItsTile()
+        {
+            using (PlayerRun run = new PlayerRun())
+            {
+                System.IO.Directory.CreateDirectory(run.DataDir);
+                System.IO.File.WriteAllText(System.IO.Path.Combine(run.DataDir, "playerprefs.txt"), "i\tTutorialStep\t2\n");
+                Assert.Contains("board: 0,0 L2\n", run.Run("wait 1\nscreen\n"));
+            }
+        }
+
+        [Fact]
         public void TutorialPlayedToItsEndLeadsHome()
         {
             using (PlayerRun run = new PlayerRun())

@@ -87,7 +87,9 @@ namespace Client.GameMain
                 return;
             if (DlgController.singleton.SwitchStep == 0)
             {
-
+                // A first tap with no tile lifts nothing and leaves the swap waiting.
+                if (SceneManager.singleton.NodeToolUsed == null)
+                    return;
                 // Input is disabled while the first tile is lifted and enabled again once
                 // SwitchStep reads 1.
                 DlgController.singleton.SwitchEnable = false;
@@ -367,6 +369,9 @@ namespace Client.GameMain
         {
             DlgController.singleton.uiBehaviour.m_ItemClearOneTip.SetVisible(false);
             DlgController.singleton.SetAllHexagonNodesSelected(false);
+            // With no target tile, it returns before charging, as the colour tool does.
+            if (Client.Scene.SceneManager.singleton.NodeToolUsed == null)
+                return;
             AudioManager.singleton.Play("item_destroy_release");
 
             HexagonNode pNode = Client.Scene.SceneManager.singleton.NodeToolUsed;

@@ -540,6 +540,8 @@ namespace Client.GameMain
             if (item == null)
             {
                 m_log.Error("ScenceManager.GetRandomNode() can't return a HexagonNode;");
+                this.m_bMergeShowing = false;
+                yield break;
             }
 
             List<HexagonNode> listItem = new List<HexagonNode>();

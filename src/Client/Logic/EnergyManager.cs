@@ -100,8 +100,9 @@ namespace Client.Logic
                 else
                 {
                     // The comparison is strict. With exactly 6 minutes elapsed the loop credits
-                    // nothing and leaves a zero countdown, which Update then pays out.
-                    while (span.CompareTo(m_RecoverSpan) > 0)
+                    // nothing and leaves a zero countdown, which Update then pays out. Stamina
+                    // that reaches the cap ends the loop with the full text.
+                    while (span.CompareTo(m_RecoverSpan) > 0 || CurrentEnergy == MaxEnergy)
                     {
                         if (CurrentEnergy < MaxEnergy)
                         {
@@ -176,7 +177,7 @@ namespace Client.Logic
             // countdown and shows the full text.
             if (CurrentEnergy == MaxEnergy)
                 return false;
-            CurrentEnergy++;
+            CurrentEnergy += num;
 
             showClassicTip();
 

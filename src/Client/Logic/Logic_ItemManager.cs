@@ -136,7 +136,7 @@ namespace Client.Logic
         /// <param name="useNumber">Use number.</param>
         public bool UseTempItem(int itemId, int useNumber)
         {
-            if (GetTempItemNumber(itemId) - useNumber < 0)
+            if (GetTempItemNumber(itemId) < useNumber)
             {
                 return false;
             }

@@ -338,7 +338,7 @@ namespace Client.Logic
             AudioManager.singleton.Play("event_guide_language");
             m_goMask.SetActive(true);
             m_goHand.SetActive(false);
-           
+            SceneManager.singleton.AddHexagon(list);
 
         }
 

@@ -20,6 +20,8 @@ namespace Client.Scene
         public void PlayEffect(string strEffectName, Vector3 position, Vector3 rotation = new Vector3())
         {       
             GameObject gameObjectEffect = GetEffectFromPool(strEffectName);
+            if (null == gameObjectEffect)
+                return;
             gameObjectEffect.transform.position = position;
             gameObjectEffect.transform.eulerAngles = rotation;
             gameObjectEffect.SetActive(true);
@@ -30,6 +32,8 @@ namespace Client.Scene
         public void PlayTweenEffect(string strEffectName, Vector3 startPosition, Vector3 targetPosition, float duration, Vector3 startScale, Vector3 targetScale)
         {
             GameObject gameObjectEffect = GetEffectFromPool(strEffectName);
+            if (null == gameObjectEffect)
+                return;
             gameObjectEffect.transform.position = startPosition;
             gameObjectEffect.transform.localScale = startScale;
             gameObjectEffect.transform.eulerAngles = Vector3.zero;
@@ -104,8 +108,8 @@ namespace Client.Scene
                 if (!m_dictionaryEffect.ContainsKey(strEffectName))
                 {
                     UnityEngine.Debug.Log(string.Format("Cannot find the {0} Effect prefab", strEffectName));
-                    // Null is returned for an unknown name, and PlayEffect and PlayTweenEffect use
-                    // the result without checking it.
+                    // Null is returned for an unknown name, and PlayEffect and PlayTweenEffect skip
+                    // the effect.
                     return null;
                 }
                 // An empty or missing queue makes a new copy from the loaded template, so the pool

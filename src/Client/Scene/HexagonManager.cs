@@ -380,6 +380,8 @@ namespace Client.Scene
                 if (null == tempPrefabBomblet)
                 {
                     Debug.Log(strPrefabBombletPath + "is null");
+                    // Kept as an empty slot so each level keeps its own index.
+                    m_listPrefabBomblet.Add(null);
                     continue;
                 }
                 else
@@ -428,14 +430,15 @@ namespace Client.Scene
             if (null == tempGameObject)
             {
                 int index = nLevel - 1;
-                if (index < m_listPrefabBomblet.Count && index >= 0)
+                if (index < m_listPrefabBomblet.Count && index >= 0 && null != m_listPrefabBomblet[index])
                 {
                     tempGameObject = Object.Instantiate(m_listPrefabBomblet[index]) as GameObject;
                     tempGameObject.transform.parent = UnityGameEntry.Instance.MapHexagonRoot;
                 }
 
             }
-            tempGameObject.SetActive(true);
+            if (null != tempGameObject)
+                tempGameObject.SetActive(true);
             return tempGameObject;
         }
 

@@ -755,9 +755,10 @@ namespace Client.Scene
         /// <returns>方块</returns>
         public HexagonNode GetRandomNode()
         {
-            // The board must hold at least one tile. Random.Range(0, 0) returns 0, and indexing an
-            // empty list throws.
+            // An empty board has no tile to pick and gives null.
             List<HexagonNode> allList = GetAllHexagonNodes();
+            if (allList.Count == 0)
+                return null;
             int nIndex = UnityEngine.Random.Range(0, allList.Count);
             return allList[nIndex];
         }

@@ -93,6 +93,8 @@ namespace norleTia.Audio
 
         public void Play(string name)
         {
+            if (!m_bEnable || !m_bEnableEffect)
+                return;
             if (!m_dictionaryAudioClip.ContainsKey(name) || m_dictionaryAudioClip[name] == null)
             {
                 Debug.LogError("Music/" + name + "is null");
@@ -107,12 +109,14 @@ namespace norleTia.Audio
                 if (!m_curAudioSources[i].isPlaying)
                 {
                     m_curAudioSources[i].clip = audioClip;
+                    m_curAudioSources[i].volume = m_fVolumeEffect;
                     m_curAudioSources[i].Play();
                     return;
                 }
             }
             AudioSource audio = m_gameObjectCached.AddComponent<AudioSource>();
             audio.clip = audioClip;
+            audio.volume = m_fVolumeEffect;
             audio.Play();
 
             m_curAudioSources.Add(audio);
@@ -141,7 +145,7 @@ namespace norleTia.Audio
             m_curMusicAudioSource.clip = audioClip;
             m_curMusicAudioSource.loop = true;
             m_curMusicAudioSource.volume = m_fVolumeBgMusic;
-            if (m_bEnableMusic || m_bEnable)
+            if (m_bEnableMusic && m_bEnable)
             {
                 m_curMusicAudioSource.Play();
             }
