@@ -24,6 +24,8 @@ namespace Client.UI
         public override int layer { get { return -6; } }   
 
         float m_updateInterval = 0;
+        // The cannot-play tip shows once per show of this dialog, not on every refresh.
+        bool m_bCannotPlayAdShown = false;
 
         private List<GoldItem> allItem = new List<GoldItem>();
 
@@ -140,6 +142,7 @@ namespace Client.UI
 
         protected override void OnShow()
         {
+            m_bCannotPlayAdShown = false;
         }
 
         public override void Update()
@@ -227,9 +230,10 @@ namespace Client.UI
                         uiBehaviour.m_Label_WatchTimes.SetText((strTimesLeft));
                         uiBehaviour.m_Label_GetWithAd.SetText(MultiLanguageMgr.GetText("GetWithAd"));
                     }
-                    else
+                    else if (!m_bCannotPlayAdShown)
                     {
                         //CannotPlayAd
+                        m_bCannotPlayAdShown = true;
                         DlgBase<DlgTip, DlgTipBehaviour>.singleton.ShowUIDlg(DlgTip.EnumDlgInitStyle.eDlgInit_Default, null, MultiLanguageMgr.GetText("CannotPlayAd"));
                     }
                 }

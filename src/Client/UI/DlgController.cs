@@ -927,15 +927,14 @@ namespace Client.UI
 
         public void showTip(IXUIGroup group, int needGold, int ownItemNum, int type)
         {
-            // A stored date at least a day old resets the daily tip counters. The stored date
-            // itself is only written when the key is missing, so once a day has passed the reset
-            // recurs on every call.
+            // A stored date at least a day old resets the daily tip counters and stores today.
             if (PlayerPrefs.HasKey("showItemTipTime"))
             {
                 DateTime today = DateTime.Today;
                 DateTime lastShowDate = DateTime.Parse(PlayerPrefs.GetString("showItemTipTime"));
                 if ((today - lastShowDate) >= oneDay)
                 {
+                    PlayerPrefs.SetString("showItemTipTime", DateTime.Today.ToLongDateString());
                     PlayerPrefs.SetInt("showClearOneTipNum", 0);
                     PlayerPrefs.SetInt("showChangeColorTipNum", 0);
                     PlayerPrefs.SetInt("showReSpawnPositionTipNum", 0);

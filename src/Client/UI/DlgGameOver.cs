@@ -236,9 +236,8 @@ namespace Client.UI
         {
             if (Application.platform == RuntimePlatform.Android)
             {
-                // GetKey is true on every frame the key is held down, so this can run on several
-                // frames in a row.
-                if (Input.GetKey(KeyCode.Escape))
+                // GetKeyDown is true only on the frame the key goes down, so one press acts once.
+                if (Input.GetKeyDown(KeyCode.Escape))
                 {
                     if (DlgTip.singleton.IsVisible())
                     {

@@ -105,7 +105,7 @@ namespace Client.UI
                 return;
             }
 
-            if (Application.platform == RuntimePlatform.Android && Input.GetKey(KeyCode.Escape))
+            if (Application.platform == RuntimePlatform.Android && Input.GetKeyDown(KeyCode.Escape))
             {
                 if (Time.time - m_fShowTime > 0.5f)
                 {

@@ -96,7 +96,6 @@ namespace Client.UI
             if(UserOptions.Singleton.IsFirstStartGame){
                 PluginToolWrapper.singleton.UmengEventEnd("FirstRoundTime");
                 PluginToolWrapper.singleton.EventStream_Level_played(2,"firstroundtime");
-                UserOptions.Singleton.IsFirstStartGame = false;
             }
             //「统计重启数」
             PluginToolWrapper.singleton.UmengEvent("PressRestartButtonInPause");
@@ -125,6 +124,7 @@ namespace Client.UI
                 gettingScore.Add("Score", PlayerRole.singleton.Score.ToString());
                 gettingScore.Add("Step", UserOptions.Singleton.Step.ToString());
                 PluginToolWrapper.singleton.UmengEvent("GetScoreInNew",gettingScore);
+                UserOptions.Singleton.IsFirstStartGame = false;
             }
             //「游戏失败或者中途退出游戏,就重置这个步数」
             UserOptions.Singleton.Step = 0;

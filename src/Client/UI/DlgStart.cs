@@ -125,10 +125,9 @@ namespace Client.UI
             {
                 m_fLastIdleTime = Time.time;
             }
-            // GetKey is true on every frame the key is held, so one back press can close several
-            // layers in a row. The order closes the topmost popup first and blocks leaving while
-            // results, gift animation or the level panels are open.
-            if (Application.platform == RuntimePlatform.Android && Input.GetKey(KeyCode.Escape))
+            // One back press closes one layer. The order closes the topmost popup first and blocks
+            // leaving while results, gift animation or the level panels are open.
+            if (Application.platform == RuntimePlatform.Android && Input.GetKeyDown(KeyCode.Escape))
             {
                 if (DlgTip.singleton.IsVisible())
                     DlgTip.singleton.SetVisible(false);

@@ -149,9 +149,8 @@ namespace Client.UI
         {
             base.Update();
             // On Android the back key first closes an open tip dialog, and otherwise leaves to the
-            // level map. The key is read with GetKey every frame, so holding it can act on more
-            // than one frame.
-            if (Application.platform == RuntimePlatform.Android && Input.GetKey(KeyCode.Escape))
+            // level map, once per press.
+            if (Application.platform == RuntimePlatform.Android && Input.GetKeyDown(KeyCode.Escape))
             {
                 if (DlgTip.singleton.IsVisible())
                 {

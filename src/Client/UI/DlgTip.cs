@@ -20,32 +20,32 @@ namespace Client.UI
         private Action m_closeAction = null;
 
         /// <summary>
-        /// Left button runs its callback before hiding, so the callback can still read the dialog
-        /// or reopen it with new content.
+        /// Left button hides the dialog before its callback runs, so the callback can reopen it
+        /// with new content.
         /// </summary>
         private bool OnButtonClick_L(IXUIButton iXUIButton)
         {
+            this.SetVisible(false);
             if (this.m_clickAction_L != null)
             {
                 this.m_clickAction_L();
             }
-            this.SetVisible(false);
             return true;
         }
 
         private bool OnButtonClick_R(IXUIButton iXUIButton)
         {
+            this.SetVisible(false);
             if (this.m_clickAction_R != null)
             {
                 this.m_clickAction_R();
             }
-            this.SetVisible(false);
             return true;
         }
 
         /// <summary>
-        /// Close hides first and only then runs the close callback, the reverse of the other
-        /// buttons; a close callback that reopens the dialog is not hidden again afterwards.
+        /// Close hides first and only then runs the close callback, as the other buttons do; a
+        /// close callback that reopens the dialog is not hidden again afterwards.
         /// </summary>
         private bool OnButtonCloseClick(IXUIButton iXUIButton)
         {
@@ -59,11 +59,11 @@ namespace Client.UI
 
         private bool OnButtonOKClick(IXUIButton iXUIButton)
         {
+            this.SetVisible(false);
             if (this.m_clickAction != null)
             {
                 this.m_clickAction();
             }
-            this.SetVisible(false);
             return true;
         }
 
@@ -159,9 +159,7 @@ namespace Client.UI
                             }
                             else
                             {
-                                // The fallback scale is read from the plain sprite piece's real
-                                // size, not from the content sprite.
-                                base.uiBehaviour.m_Content_EnumSprite.CachedTransform.localScale = new Vector3(base.uiBehaviour.m_Sprite_EnumSprite.RealSize.x, base.uiBehaviour.m_Sprite_EnumSprite.RealSize.y, 1f);
+                                base.uiBehaviour.m_Content_EnumSprite.CachedTransform.localScale = new Vector3(base.uiBehaviour.m_Content_EnumSprite.RealSize.x, base.uiBehaviour.m_Content_EnumSprite.RealSize.y, 1f);
                             }
                         }
                         // With only one of text or sprite present, that one is centred at the
@@ -313,9 +311,7 @@ namespace Client.UI
 
         public IXUIObject GetUIObject(string path)
         {
-            // This calls itself with the same argument, so any call recurses until the stack
-            // overflows.
-            IXUIObject obj = this.GetUIObject(path);
+            IXUIObject obj = base.uiBehaviour.GetUIObject(path);
             return obj;
         }
 
@@ -371,8 +367,8 @@ namespace Client.UI
                 }
                 if (action == null)
                 {
-                    // Without an action the OK button only hides the dialog, which it would do
-                    // anyway after the callback.
+                    // Without an action the OK button only hides the dialog, which it has
+                    // already done before the callback.
                     action = () => this.SetVisible(false);
                 }
                 this.CreatUI(EnumUIStyle.eUIStyle_Title, new Vector2(0f, 135f), new LabelInfo(strTitle, new Color(1f, 0.8627451f, 0.4f), new Vector2(50f, 50f)), null, null, null, 0, 0);
