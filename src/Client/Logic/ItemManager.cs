@@ -152,14 +152,14 @@ namespace Client.Logic
             if (GameLogicManager.singleton.GameMode == Client.Common.EnumGameModeType.EnumGameMode_Classic)
             {
                 // Only ids 101 to 103 are cleared; these are the ones GetItemId names.
-                for (int i = 101; i <= 103; i++)
+                for (int i = (int)Client.Common.EnumItemType.ItemChangeColor; i <= (int)Client.Common.EnumItemType.ItemSwitchPosition; i++)
                 {
                     PlayerPrefs.DeleteKey("TempItem" + i + "NumberClassic");
                 }
             }
             else if (GameLogicManager.singleton.GameMode == Client.Common.EnumGameModeType.EnumGameMode_SetpLimit)
             {
-                for (int i = 101; i <= 103; i++)
+                for (int i = (int)Client.Common.EnumItemType.ItemChangeColor; i <= (int)Client.Common.EnumItemType.ItemSwitchPosition; i++)
                 {
                     PlayerPrefs.DeleteKey("TempItem" + i + "NumberLevel" + GameMode.GameModeStepLimit.Singleton.CurrentLevel);
                 }
@@ -174,11 +174,11 @@ namespace Client.Logic
         /// <param name="itemId">Item identifier.</param>
         public string GetItemId(int itemId)
         {
-            if (itemId == 101)
+            if (itemId == (int)Client.Common.EnumItemType.ItemChangeColor)
                 return "ChangeColor";
-            else if (itemId == 102)
+            else if (itemId == (int)Client.Common.EnumItemType.ItemClear)
                 return "ClearOne";
-            else if (itemId == 103)
+            else if (itemId == (int)Client.Common.EnumItemType.ItemSwitchPosition)
                 return "SwitchPosition";
 
             // Ids other than 101 to 103 have no name and return null.
