@@ -216,7 +216,7 @@ namespace Client.Logic.GameMode
             if (RemainStepCount==5 && DlgStepLimitGame.singleton.uiBehaviour.m_ProgressScore.Value < 0.75f && PlayerPrefs.GetInt("IsFirstNearStepLimitLost",1) == 1)
             {
                 TutorialManager.singleton.SetStepLimitTutorialStepFour();
-                PlayerPrefs.SetInt("IsFirstNearStepLimitLost", 0);;
+                PlayerPrefs.SetInt("IsFirstNearStepLimitLost", 0);
             }
             // The highlight and tutorial logic above runs even after the level is over. Only the
             // win/loss evaluation is skipped.
@@ -253,7 +253,7 @@ namespace Client.Logic.GameMode
         public void OnMergeShowComplete()
         {
             // Reward tiers only ever rise within a level, so each threshold triggers its animation
-            // and payout at most once. m_currentReward is preset in PlayerLoadedLevel, so tiers
+            // and payout at most once. m_currentReward is preset in PlayLoadedLevel, so tiers
             // already met at start are not granted again.
             int rewardLevel = CheckRewardInLevel();
             if (m_currentReward < rewardLevel)
