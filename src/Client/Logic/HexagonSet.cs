@@ -45,8 +45,8 @@ namespace Client.Logic
             List<EnumHexagonDirection> listEHexagonDir;
             // A false result means no empty space; only Classic and Tutorial end the game here,
             // and the method goes on to spawn either way.
-            bool isNoSpace = Singleton<SceneManager>.singleton.CheckEmptySpace(out listEHexagonDir);
-            if (!isNoSpace)
+            bool hasEmptySpace = Singleton<SceneManager>.singleton.CheckEmptySpace(out listEHexagonDir);
+            if (!hasEmptySpace)
             {
                 // game over
                 if(GameLogicManager.singleton.GameMode == Client.Common.EnumGameModeType.EnumGameMode_Classic)
