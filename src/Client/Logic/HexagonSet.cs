@@ -151,7 +151,7 @@ namespace Client.Logic
                 // returns null for an unknown id, so 102 must be in the item data.
                 if (SceneManager.singleton.isOnlyOneEmptySpace())
                 {
-                    int itemId = 102;
+                    int itemId = (int)Client.Common.EnumItemType.ItemClear;
                     int itemGold = ItemManager.singleton.GetItemInfo(itemId).dataItem.Gold;
                     int itemNum = ItemManager.singleton.GetItemInfo(itemId).number;
                     DlgController.singleton.showClearOneTipNum++;
@@ -245,7 +245,7 @@ namespace Client.Logic
 
                 if (maxEqualCount == 2)
                 {
-                    int itemId = 102;
+                    int itemId = (int)Client.Common.EnumItemType.ItemClear;
                     int itemGold = ItemManager.singleton.GetItemInfo(itemId).dataItem.Gold;
                     int itemNum = ItemManager.singleton.GetItemInfo(itemId).number;
                     DlgController.singleton.showClearOneTipNum++;

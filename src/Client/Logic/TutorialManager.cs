@@ -1163,7 +1163,7 @@ namespace Client.Logic
             m_goHand.SetActive(true);
 
             // The hand goes to y 56, keeping its original x and z.
-            m_goHand.transform.localPosition = new Vector3(m_handOrignPosition.x, 56, m_handOrignPosition.z);
+            m_goHand.transform.localPosition = new Vector3(m_handOrignPosition.x, STEP_LIMIT_STEP_ONE_HAND_YPOSITION, m_handOrignPosition.z);
             if (m_animationHand != null)
             {
                 m_animationHand.Play();
