@@ -852,10 +852,10 @@ namespace Client.GameMain
         {
             // Level 7 and higher tiles are removed without an effect. pos is the line position,
             // which equals node.Pos.
-            if ((int)node.Level < 7)
+            if (node.Level < 7)
             {
                 Vector3 realPos = global::Common.Hexagon.GetHex3DPos(pos, Space.World);
-                EffectPoolManager.singleton.PlayEffect("Merge0" + (int)node.Level, realPos, new Vector3());
+                EffectPoolManager.singleton.PlayEffect("Merge0" + node.Level, realPos, new Vector3());
             }
             HexagonItemPool.DeleteHexagonItem(node.hexagonItem);
         }
