@@ -6,7 +6,7 @@ public class TweenPositionArc : MonoBehaviour {
     /// Progress of the slerp. Vector3.Slerp clamps it to 0..1, so with mSpeed 1 the arc takes about
     /// one second.
     /// </summary>
-    float mFloat = 0f;
+    float mProgress = 0f;
     public float mSpeed = 1f;           // 移动的速度
     public float xOffset = 0f;
 
@@ -25,7 +25,7 @@ public class TweenPositionArc : MonoBehaviour {
     Vector3 from;
     public Vector3 to;
     // 是否播放
-    bool isYes = false;
+    bool isPlaying = false;
 
     void Awake()
     {
@@ -44,15 +44,15 @@ public class TweenPositionArc : MonoBehaviour {
         // The start point is wherever the object sits when Reset is called, so calling it
         // mid-flight starts a new arc from there.
         from = transform.localPosition;
-        isYes = true;
-        mFloat = 0;
+        isPlaying = true;
+        mProgress = 0;
     }
     //更新移动
     void Update()
     {
-        if (isYes)
+        if (isPlaying)
         {
-            mFloat += Time.deltaTime * mSpeed;
+            mProgress += Time.deltaTime * mSpeed;
             // The arc centre is the midpoint moved 700 down and xOffset left. For example, from
             // (0,0,0) to (200,0,0) with xOffset 0 gives a centre at (100,-700,0).
             Vector3 middlePos = (from + to) * 0.5f;
@@ -61,12 +61,12 @@ public class TweenPositionArc : MonoBehaviour {
             // running straight.
             Vector3 formPos = from - middlePos;
             Vector3 toPos = to - middlePos;
-            transform.localPosition = Vector3.Slerp(formPos, toPos, mFloat);
+            transform.localPosition = Vector3.Slerp(formPos, toPos, mProgress);
             transform.localPosition += middlePos;
             // Only x is compared. If from.x equals to.x, the tween stops on its first frame.
             if (Mathf.Abs(transform.localPosition.x - to.x) <= .1f)
             {   // 移动完成
-                isYes = false;
+                isPlaying = false;
             }
 
         }
