@@ -52,8 +52,7 @@ public class ClientMain : Singleton<ClientMain>
         if (bSuccess)
         {
             // Until the tutorial is finished, startup goes into Guide mode instead of Home.
-            bool res = TutorialManager.singleton.IsTutorialFinished;
-            if (!res)
+            if (!TutorialManager.singleton.IsTutorialFinished)
             {
                 GameLogicManager.singleton.StartMode(EnumGameModeType.EnumGameMode_Tutorial);
             }
@@ -85,8 +84,7 @@ public class ClientMain : Singleton<ClientMain>
                     {
                         if (!nodeDict.ContainsKey(pair.Key))
                         {
-                            var list = new  List<HexagonNode>();
-                            nodeDict[pair.Key] = list;
+                            nodeDict[pair.Key] = new List<HexagonNode>();
                         }
                         nodeDict[pair.Key].Add(node);
                     }
@@ -110,8 +108,7 @@ public class ClientMain : Singleton<ClientMain>
         yield return new WaitForSeconds(.5f);
         foreach (int yAxis in yAxisList)
         {
-            var tmpList = nodeDict[yAxis];
-            foreach (HexagonNode node in tmpList)
+            foreach (HexagonNode node in nodeDict[yAxis])
             {
                 node.hexagonItem.PlayGameOverAni(false);
             }
@@ -211,7 +208,7 @@ public class ClientMain : Singleton<ClientMain>
         // Order matters here. StatisticEvent.Init reads UserOptions.IsFirstDay, and
         // OnLoadAllResFinished reads TutorialManager, so both must be initialized before those
         // calls.
-        UnityAssetEx.Export.ResourceManager.singleton.Init(((Component)UnityGameEntry.Instance).GetComponent("LocalResourceManager") as UnityAssetEx.Export.IResourceManager);
+        UnityAssetEx.Export.ResourceManager.singleton.Init(UnityGameEntry.Instance.GetComponent("LocalResourceManager") as UnityAssetEx.Export.IResourceManager);
 
         UserOptions.Singleton.Init();
 

@@ -177,8 +177,7 @@ public class UnityGameEntry : MonoBehaviour
 
 
        // The result tells the UI manager whether the double click was consumed.
-       bool spiderOutInput = InputManager.singleton.OnDoubleClick();
-       UIManager.singleton.IsEventProcessed = spiderOutInput;
+       UIManager.singleton.IsEventProcessed = InputManager.singleton.OnDoubleClick();
     }
 
     void OnDrag(Vector2 delta)
