@@ -166,8 +166,7 @@ namespace norleTia
 
                 if (bBuildCache)
                 {
-                    NodeInfo dotnetNodeStru = new NodeInfo(node.Pos.m_nX, node.Pos.m_nY, node.Pos.m_nU, node.Level, node.BombletType, node.BombletDir);
-                    nodeStepLimiteData.Add(dotnetNodeStru);
+                    nodeStepLimiteData.Add(new NodeInfo(node.Pos.m_nX, node.Pos.m_nY, node.Pos.m_nU, node.Level, node.BombletType, node.BombletDir));
                 }
             }
 

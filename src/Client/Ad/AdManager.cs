@@ -208,8 +208,7 @@ namespace Client.Ad
             TimeSpan cooldownTimeSpan = new TimeSpan(0, GetDefaultCooldownMinutes(type), 0);
             // The extra second keeps a countdown from showing zero before IsOverCooldown turns
             // true. Example: 3 minutes of cooldown, watched 1:30 ago, gives 1:31.
-            var span = cooldownTimeSpan - (DateTime.Now - GetLastWatchAdDate(type)) + new TimeSpan(0, 0, 1);
-            return span;
+            return cooldownTimeSpan - (DateTime.Now - GetLastWatchAdDate(type)) + new TimeSpan(0, 0, 1);
         }
 
         /// <summary>
@@ -635,8 +634,7 @@ namespace Client.Ad
         {
             if (Application.platform == RuntimePlatform.Android)
             {
-               var r = isVideoAdReady;
-               return r;
+               return isVideoAdReady;
             }
 
             if (Application.platform == RuntimePlatform.IPhonePlayer)
