@@ -51,7 +51,7 @@ public class ClientMain : Singleton<ClientMain>
     {
         if (bSuccess)
         {
-            // Until the tutorial is finished, startup goes into Guide mode instead of Home.
+            // Until the tutorial is finished, startup goes into Tutorial mode instead of gs_login.
             if (!TutorialManager.singleton.IsTutorialFinished)
             {
                 GameLogicManager.singleton.StartMode(EnumGameModeType.EnumGameMode_Tutorial);
@@ -269,14 +269,14 @@ public class ClientMain : Singleton<ClientMain>
     {
         try
         {
-            // ChooseResult is not applied at once. The coroutine plays the row animation and then
+            // gs_gameend is not applied at once. The coroutine plays the row animation and then
             // switches state.
             if (eGameState.Equals(EnumGameState.gs_gameend))
             {
                 UnityGameEntry.Instance.StartCoroutine(DelayShowGameOver());
                 if (GameLogicManager.singleton.GameMode == EnumGameModeType.EnumGameMode_Classic)
                 {
-                    // The game-over flag is set only in Main mode.
+                    // The game-over flag is set only in Classic mode.
                     UserOptions.Singleton.IsLastGameOver = true;
                 }
             }
