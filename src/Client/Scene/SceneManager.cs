@@ -110,13 +110,13 @@ namespace Client.Scene
 
             // MergeRound is read once after all merges of this call, so one call bumps at most one
             // of these counters.
-            if (ScoreManager.singleton.MergeRound == (uint)2)   //两连击
+            if (ScoreManager.singleton.MergeRound == 2)   //两连击
                 UmengRecord.singleton.ContinuousMergeTwice++;
 
-            else if (ScoreManager.singleton.MergeRound == (uint)3)   //三连击
+            else if (ScoreManager.singleton.MergeRound == 3)   //三连击
                 UmengRecord.singleton.ContinuousMergeThrice++;
 
-            else if (ScoreManager.singleton.MergeRound >= (uint)4)   //四连击及以上
+            else if (ScoreManager.singleton.MergeRound >= 4)   //四连击及以上
                 UmengRecord.singleton.ContinuousMergeQuarticMore++;
 
         }
@@ -491,7 +491,7 @@ namespace Client.Scene
                             }
                             break;
                         default:
-                            m_log.Error((string.Format("GetBombletNode: BombletDir is not Undefined ")));
+                            m_log.Error("GetBombletNode: BombletDir is not Undefined ");
                             break;
                     }
                     break;
@@ -534,7 +534,7 @@ namespace Client.Scene
                             }
                             break;
                         default:
-                            m_log.Error((string.Format("GetBombletNode: BombletDir is not Undefined ")));
+                            m_log.Error("GetBombletNode: BombletDir is not Undefined ");
                             break;
                     }
                     break;
@@ -543,7 +543,7 @@ namespace Client.Scene
                     listCurNode = GetNearByHexagonNodes(hexNode);
                     break;
                 default:
-                    m_log.Error((string.Format("GetBombletNode: BombletType is not Undefined ")));
+                    m_log.Error("GetBombletNode: BombletType is not Undefined ");
                     break;
             }
             return listCurNode;
