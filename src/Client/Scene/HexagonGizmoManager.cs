@@ -91,8 +91,7 @@ namespace Client.Scene
 		public GameObject GetEyeFromPool()
 		{
 			if (m_queueGameObjectEye.Count > 0) {
-				GameObject gameObjectEye = m_queueGameObjectEye.Dequeue();
-				return gameObjectEye;
+				return m_queueGameObjectEye.Dequeue();
 			}
 			else {
 				// When the pool is empty, new objects are created without a parent; the tile
@@ -101,8 +100,7 @@ namespace Client.Scene
 					return null;
 				}
 				else {
-					GameObject gameObjectEye = Object.Instantiate(m_prefabEye) as GameObject;
-					return gameObjectEye;
+					return Object.Instantiate(m_prefabEye) as GameObject;
 				}
 			}
 		}
@@ -121,16 +119,14 @@ namespace Client.Scene
 		public GameObject GetArrowFromPool()
 		{
 			if (m_queueGameObjectArrow.Count > 0) {
-				GameObject gameObjectArrow = m_queueGameObjectArrow.Dequeue();
-				return gameObjectArrow;
+				return m_queueGameObjectArrow.Dequeue();
 			}
 			else {
 				if (m_prefabArrow == null) {
 					return null;
 				}
 				else {
-					GameObject gameObjectArrow = Object.Instantiate(m_prefabArrow) as GameObject;
-					return gameObjectArrow;
+					return Object.Instantiate(m_prefabArrow) as GameObject;
 				}
 			}
 		}
