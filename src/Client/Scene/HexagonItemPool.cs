@@ -29,8 +29,8 @@ namespace Client.Scene
 				string strPath = string.Format("Scene/HexagonItem/Item{0}", i);
 				// A failed load is stored as null; tiles of that level then fail in the
 				// HexagonItem constructor.
-				Object hexagonItem1Prefab = ResourceManager.singleton.Load(strPath);
-				s_dicObjectHexagon.Add(i, hexagonItem1Prefab);
+				Object prefabHexagon = ResourceManager.singleton.Load(strPath);
+				s_dicObjectHexagon.Add(i, prefabHexagon);
 
 				for (int j = 0; j < s_nInitialNumber; ++j )
 				{
