@@ -549,10 +549,7 @@ namespace Client.UI
 
                 var startPos = DlgTip.singleton.uiBehaviour.m_Button_EnumGroup.CachedTransform.position;
 
-
-                Vector3 start = startPos;
-                Vector3 end = endPos;
-                EffectPoolManager.singleton.PlayTweenEffect("lztuowei", start, end, 0.4f, Vector3.one, Vector3.one);
+                EffectPoolManager.singleton.PlayTweenEffect("lztuowei", startPos, endPos, 0.4f, Vector3.one, Vector3.one);
 
                 UnityGameEntry.Instance.StartCoroutine(DelayRefreshItemNumber());
             });
