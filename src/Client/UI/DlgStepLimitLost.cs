@@ -32,7 +32,7 @@ namespace Client.UI
         {
             get
             {
-                return 8u;
+                return (uint)EnumDlgType.eDlgType_GameOver;
             }
         }
 
