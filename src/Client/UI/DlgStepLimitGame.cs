@@ -261,7 +261,7 @@ namespace Client.UI
                 // start score of 1000, a target of 3000 and a reward at 2000, the fraction is 0.5
                 // and x = 0.5 * 279 - 139.5 = 0.
                 float tmpPercentOne = (float)(ReawrdOne - m_nOrignScore) / (float)(m_nTargetScore - m_nOrignScore);
-                tmpLocation = tmpPercentOne * REWARD_LOCATION_RANGE - 279f / 2;
+                tmpLocation = tmpPercentOne * REWARD_LOCATION_RANGE - REWARD_LOCATION_RANGE / 2;
                 Vector3 location = uiBehaviour.m_ButtonGiftOne.CachedTransform.localPosition;
                 uiBehaviour.m_ButtonGiftOne.CachedTransform.localPosition = new Vector3(tmpLocation, location.y, location.z);
                 uiBehaviour.m_ButtonGiftOne.CachedGameObject.SetActive(true);
@@ -273,7 +273,7 @@ namespace Client.UI
             if (RewardTwo > 0)   //设置第二个礼包位置
             {
                 float tmpPercentTwo = (float)(RewardTwo - m_nOrignScore) / (float)(m_nTargetScore - m_nOrignScore);
-                tmpLocation = tmpPercentTwo * REWARD_LOCATION_RANGE - 279f / 2;
+                tmpLocation = tmpPercentTwo * REWARD_LOCATION_RANGE - REWARD_LOCATION_RANGE / 2;
                 Vector3 location = uiBehaviour.m_ButtonGiftTwo.CachedTransform.localPosition;
                 uiBehaviour.m_ButtonGiftTwo.CachedTransform.localPosition = new Vector3(tmpLocation, location.y, location.z);                                                                            
                 uiBehaviour.m_ButtonGiftTwo.CachedGameObject.SetActive(true);
@@ -285,7 +285,7 @@ namespace Client.UI
             if (RewardThree > 0)    //设置第三个礼包位置
             {
                 float tmpPercentThree = (float)(RewardThree - m_nOrignScore) / (float)(m_nTargetScore - m_nOrignScore);
-                tmpLocation = tmpPercentThree * REWARD_LOCATION_RANGE - 279f / 2;
+                tmpLocation = tmpPercentThree * REWARD_LOCATION_RANGE - REWARD_LOCATION_RANGE / 2;
                 Vector3 location = uiBehaviour.m_ButtonGiftThree.CachedTransform.localPosition;
                 uiBehaviour.m_ButtonGiftThree.CachedTransform.localPosition = new Vector3(tmpLocation, location.y, location.z);
                 uiBehaviour.m_ButtonGiftThree.CachedGameObject.SetActive(true);
