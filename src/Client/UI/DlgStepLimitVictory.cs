@@ -403,11 +403,11 @@ namespace Client.UI
 
         private bool OnButtonNextClick(UI.UICommon.IXUIButton iXUIButton)
         {
-            int maxLevel = GameModeStepLimit.Singleton.CurrentLevel;
+            int currentLevel = GameModeStepLimit.Singleton.CurrentLevel;
             // Every fifth level, when it is the furthest level reached, returns to the level map
             // instead of loading the next level. Replaying an older level that is a multiple of
             // five goes straight on.
-            if (((maxLevel % 5) == 0) && maxLevel == GameModeStepLimit.Singleton.NextLevel - 1)
+            if (((currentLevel % 5) == 0) && currentLevel == GameModeStepLimit.Singleton.NextLevel - 1)
             {
                 DlgStepLimitGame.singleton.SetVisible(false);
                 DlgBackGround.singleton.SetVisible(false);
@@ -424,7 +424,7 @@ namespace Client.UI
             {
                 // Loading must come before playing, since PlayLoadedLevel starts whatever level
                 // data is currently held.
-                GameModeStepLimit.Singleton.LoadLevelData(maxLevel + 1);
+                GameModeStepLimit.Singleton.LoadLevelData(currentLevel + 1);
                 GameModeStepLimit.Singleton.PlayLoadedLevel();
             }
             SetVisible(false);
