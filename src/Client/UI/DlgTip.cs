@@ -179,8 +179,8 @@ namespace Client.UI
                         }
                         // adjust01 shifts the sprite and adjust02 the text along x, e.g. -40 and
                         // 20 put the icon left of the label.
-                        base.uiBehaviour.m_Content_EnumSprite.CachedTransform.localPosition = new Vector3((float) adjust01, 0f, 0f);
-                        base.uiBehaviour.m_Content_EnumText.CachedTransform.localPosition = new Vector3((float) adjust02, 0f, 0f);
+                        base.uiBehaviour.m_Content_EnumSprite.CachedTransform.localPosition = new Vector3(adjust01, 0f, 0f);
+                        base.uiBehaviour.m_Content_EnumText.CachedTransform.localPosition = new Vector3(adjust02, 0f, 0f);
                     }
                     break;
 
@@ -203,8 +203,8 @@ namespace Client.UI
                         base.uiBehaviour.m_Button_EnumSprite.SetVisible(true);
                         base.uiBehaviour.m_Button_EnumSprite.SetSprite(sprite.name);
                         base.uiBehaviour.m_Button_EnumSprite.CachedTransform.localScale = new Vector3(sprite.size.x, sprite.size.y, 1f);
-                        base.uiBehaviour.m_Button_EnumSprite.CachedTransform.localPosition = new Vector3((float) adjust01, 0f, 0f);
-                        base.uiBehaviour.m_Button_EnumLabel.CachedTransform.localPosition = new Vector3((float) adjust02, 0f, 0f);
+                        base.uiBehaviour.m_Button_EnumSprite.CachedTransform.localPosition = new Vector3(adjust01, 0f, 0f);
+                        base.uiBehaviour.m_Button_EnumLabel.CachedTransform.localPosition = new Vector3(adjust02, 0f, 0f);
                     }
                     else
                     {
@@ -244,8 +244,8 @@ namespace Client.UI
                         base.uiBehaviour.m_Button_EnumSprite_L.SetVisible(true);
                         base.uiBehaviour.m_Button_EnumSprite_L.SetSprite(sprite.name);
                         base.uiBehaviour.m_Button_EnumSprite_L.CachedTransform.localScale = new Vector3(sprite.size.x, sprite.size.y, 1f);
-                        base.uiBehaviour.m_Button_EnumSprite_L.CachedTransform.localPosition = new Vector3((float) adjust01, 0f, 0f);
-                        base.uiBehaviour.m_Button_EnumLabel_L.CachedTransform.localPosition = new Vector3((float) adjust02, 0f, 0f);
+                        base.uiBehaviour.m_Button_EnumSprite_L.CachedTransform.localPosition = new Vector3(adjust01, 0f, 0f);
+                        base.uiBehaviour.m_Button_EnumLabel_L.CachedTransform.localPosition = new Vector3(adjust02, 0f, 0f);
                     }
                     else
                     {
@@ -282,8 +282,8 @@ namespace Client.UI
                         base.uiBehaviour.m_Button_EnumSprite_R.SetVisible(true);
                         base.uiBehaviour.m_Button_EnumSprite_R.SetSprite(sprite.name);
                         base.uiBehaviour.m_Button_EnumSprite_R.CachedTransform.localScale = new Vector3(sprite.size.x, sprite.size.y, 1f);
-                        base.uiBehaviour.m_Button_EnumSprite_R.CachedTransform.localPosition = new Vector3((float) adjust01, 0f, 0f);
-                        base.uiBehaviour.m_Button_EnumLabel_R.CachedTransform.localPosition = new Vector3((float) adjust02, 0f, 0f);
+                        base.uiBehaviour.m_Button_EnumSprite_R.CachedTransform.localPosition = new Vector3(adjust01, 0f, 0f);
+                        base.uiBehaviour.m_Button_EnumLabel_R.CachedTransform.localPosition = new Vector3(adjust02, 0f, 0f);
                     }
                     else
                     {
@@ -311,8 +311,7 @@ namespace Client.UI
 
         public IXUIObject GetUIObject(string path)
         {
-            IXUIObject obj = base.uiBehaviour.GetUIObject(path);
-            return obj;
+            return base.uiBehaviour.GetUIObject(path);
         }
 
         public override void Init()
