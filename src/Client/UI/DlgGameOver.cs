@@ -38,7 +38,7 @@ namespace Client.UI
         {
             get
             {
-                return 8;
+                return (uint)UICommon.EnumDlgType.eDlgType_GameOver;
             }
         }
 
@@ -52,7 +52,7 @@ namespace Client.UI
             // The restart button's original position and scale are saved so ShowWatchAdButton can
             // put them back after moving it next to the rewards button.
             m_restartButtonOriginPosition = uiBehaviour.m_Button_Restart.CachedTransform.localPosition;
-            m_restartButtonOriginScale = uiBehaviour.m_Button_Restart.CachedTransform.localScale; ;
+            m_restartButtonOriginScale = uiBehaviour.m_Button_Restart.CachedTransform.localScale;
         }
 
         public override void Reset()
