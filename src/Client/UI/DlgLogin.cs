@@ -196,9 +196,9 @@ namespace Client.UI
                     () =>
                     {
                         DlgTip.singleton.SetVisible(false);
-                        Vector3 swapPos = DlgTip.singleton.uiBehaviour.m_Button_EnumGroup.CachedTransform.position;
+                        Vector3 startPos = DlgTip.singleton.uiBehaviour.m_Button_EnumGroup.CachedTransform.position;
                         Vector3 destPoint = uiBehaviour.m_LabelGold.CachedTransform.position;
-                        EffectPoolManager.singleton.PlayTweenEffect("lztuowei", swapPos, destPoint, 0.4f, Vector3.one, Vector3.one);
+                        EffectPoolManager.singleton.PlayTweenEffect("lztuowei", startPos, destPoint, 0.4f, Vector3.one, Vector3.one);
                         UnityGameEntry.Instance.StartCoroutine(DelayAddGold());
 
                     });
