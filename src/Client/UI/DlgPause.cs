@@ -116,9 +116,9 @@ namespace Client.UI
                 PluginToolWrapper.singleton.EventStream_Level_started(2,"newuserroundtime");
             }
             //「游戏失败次数及失败关卡」
-            Dictionary<string, string> heroDictionary = new Dictionary<string, string>();
-            heroDictionary.Add("Step", UserOptions.Singleton.Step.ToString());
-            PluginToolWrapper.singleton.UmengEvent("UnfinishGame",heroDictionary);
+            Dictionary<string, string> stepDictionary = new Dictionary<string, string>();
+            stepDictionary.Add("Step", UserOptions.Singleton.Step.ToString());
+            PluginToolWrapper.singleton.UmengEvent("UnfinishGame",stepDictionary);
             if(UserOptions.Singleton.IsFirstStartGame){
                 Dictionary<string, string> gettingScore = new Dictionary<string, string>();
                 gettingScore.Add("Score", PlayerRole.singleton.Score.ToString());
