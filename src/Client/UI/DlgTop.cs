@@ -108,15 +108,15 @@ namespace Client.UI
         private void UIRefresh()
         {
             string text = base.uiBehaviour.m_Label_Score.GetText();
-            string str2 = this.m_uTmpScore.ToString();
-            string str3 = this.m_uTmpBest.ToString();
+            string strScore = this.m_uTmpScore.ToString();
+            string strBest = this.m_uTmpBest.ToString();
             // The animations only run when the shown score changes; best animates only when it
             // equals the new score, meaning a record was just reached or tied.
-            if (!str2.Equals(text))
+            if (!strScore.Equals(text))
             {
                 Animation component = base.uiBehaviour.m_Label_Score.CachedGameObject.GetComponent<Animation>();
                 component.Play("ScoreTweet");
-                if (str3.Equals(str2))
+                if (strBest.Equals(strScore))
                 {
                     component = base.uiBehaviour.m_Label_BestScore.CachedGameObject.GetComponent<Animation>();
                     component.Play("BestTweet");
@@ -127,9 +127,9 @@ namespace Client.UI
             {
                 base.uiBehaviour.m_Label_StepCount.SetText(GameModeStepLimit.Singleton.RemainStepCount.ToString());
             }
-            base.uiBehaviour.m_Label_Score.SetText(str2);
+            base.uiBehaviour.m_Label_Score.SetText(strScore);
             // The bracket codes color the "Best" word; "[-]" ends the color before the number.
-            base.uiBehaviour.m_Label_BestScore.SetText("[FFDC66]" + MultiLanguageMgr.GetText("Best") + "[-] " + str3);
+            base.uiBehaviour.m_Label_BestScore.SetText("[FFDC66]" + MultiLanguageMgr.GetText("Best") + "[-] " + strBest);
             base.uiBehaviour.m_Label_Gold.SetText(global::Common.Singleton<PlayerRole>.singleton.Gold.ToString());
         }
 
