@@ -184,12 +184,12 @@ namespace Client.UI
             DlgTip.singleton.CreatUI(DlgTip.EnumUIStyle.eUIStyle_Title, new Vector2(0.0f, 135f));
             DlgTip.singleton.CreatUI(DlgTip.EnumUIStyle.eUIStyle_Text, new Vector2(0.0f, 65f), new DlgTip.LabelInfo(MultiLanguageMgr.GetText("PleaseChooseLanguage"), new Color32(227, 100, 136, 255), new Vector2(30, 30)));
 
-            // Despite the name, this is true when the current language is Chinese. The Chinese
-            // button's collider is then turned off, so only the other language can be picked.
-            bool isEnglish = UserOptions.Singleton.Language == SystemLanguage.Chinese;
-            DlgTip.singleton.uiBehaviour.m_Button_EnumGroup_L.CachedGameObject.GetComponent<BoxCollider>().enabled = !isEnglish;
-            DlgTip.singleton.uiBehaviour.m_Button_EnumGroup_R.CachedGameObject.GetComponent<BoxCollider>().enabled = isEnglish;
-            DlgTip.singleton.CreatUI(DlgTip.EnumUIStyle.eUIStyle_Button_L, new Vector3(-125f, -65f), new DlgTip.LabelInfo("中文", isEnglish ? Color.grey : Color.white, new Vector2(30, 30)), null, isEnglish ? "btn_language_disabled" : "btn_language", () =>
+            // True when the current language is Chinese. The Chinese button's collider is then
+            // turned off, so only the other language can be picked.
+            bool isChinese = UserOptions.Singleton.Language == SystemLanguage.Chinese;
+            DlgTip.singleton.uiBehaviour.m_Button_EnumGroup_L.CachedGameObject.GetComponent<BoxCollider>().enabled = !isChinese;
+            DlgTip.singleton.uiBehaviour.m_Button_EnumGroup_R.CachedGameObject.GetComponent<BoxCollider>().enabled = isChinese;
+            DlgTip.singleton.CreatUI(DlgTip.EnumUIStyle.eUIStyle_Button_L, new Vector3(-125f, -65f), new DlgTip.LabelInfo("中文", isChinese ? Color.grey : Color.white, new Vector2(30, 30)), null, isChinese ? "btn_language_disabled" : "btn_language", () =>
             {
                 UserOptions.Singleton.Language = SystemLanguage.Chinese;
                 // Hiding and reshowing reruns OnShow and the SetVisible resets, so labels redraw
@@ -197,7 +197,7 @@ namespace Client.UI
                 SetVisible(false);
                 SetVisible(true);
             });
-            DlgTip.singleton.CreatUI(DlgTip.EnumUIStyle.eUIStyle_Button_R, new Vector3(125f, -65f), new DlgTip.LabelInfo("English", isEnglish ? Color.white : Color.grey, new Vector2(30, 30)), null, isEnglish ? "btn_language" : "btn_language_disabled", () =>
+            DlgTip.singleton.CreatUI(DlgTip.EnumUIStyle.eUIStyle_Button_R, new Vector3(125f, -65f), new DlgTip.LabelInfo("English", isChinese ? Color.white : Color.grey, new Vector2(30, 30)), null, isChinese ? "btn_language" : "btn_language_disabled", () =>
             {
                 UserOptions.Singleton.Language = SystemLanguage.English;
                 SetVisible(false);
