@@ -3,6 +3,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using Client;
+using Client.Common;
 using Client.Data;
 using Client.Logic.GameMode;
 using Client.UI.UICommon;
@@ -21,7 +22,7 @@ namespace Client.UI
     {
         public override string fileName { get { return "DlgStart"; } }
         public override int layer { get { return -5; } }
-        public override uint Type { get { return 1u; } }
+        public override uint Type { get { return (uint)EnumDlgType.eDlgType_Login; } }
 
         public override void Init()
         {
@@ -281,14 +282,12 @@ namespace Client.UI
             int changeColorNumber = 0, recoverNumber = 0, clearOneNumber = 0;
             // Item type ids as used by the level bonus dictionary. A missing key counts as zero of
             // that item.
-            const int ePropsType_Recolor = 101, ePropsType_EliminateOnes = 102, ePropsType_ChangData = 103;
-
-            if (temp.ContainsKey(ePropsType_Recolor))
-                changeColorNumber = temp[ePropsType_Recolor];
-            if (temp.ContainsKey(ePropsType_EliminateOnes))
-                clearOneNumber = temp[ePropsType_EliminateOnes];
-            if (temp.ContainsKey(ePropsType_ChangData))
-                recoverNumber = temp[ePropsType_ChangData];
+            if (temp.ContainsKey((int)EnumItemType.ItemChangeColor))
+                changeColorNumber = temp[(int)EnumItemType.ItemChangeColor];
+            if (temp.ContainsKey((int)EnumItemType.ItemClear))
+                clearOneNumber = temp[(int)EnumItemType.ItemClear];
+            if (temp.ContainsKey((int)EnumItemType.ItemSwitchPosition))
+                recoverNumber = temp[(int)EnumItemType.ItemSwitchPosition];
 
             int visibleNumber = 0;
             if (changeColorNumber == 0)
@@ -536,7 +535,7 @@ namespace Client.UI
             Vector3 temp = this.uiBehaviour.m_ItemCurrent.CachedTransform.localPosition;
             // Maps 0..1 onto a 400-unit track centred on zero: 0 gives -200, 0.5 gives 0 and 1
             // gives 200.
-            float fCurrentProgressPosX = 400 * fPercent - 200;
+            float fCurrentProgressPosX = PROGRESS_LENGTH * fPercent - 200;
             this.uiBehaviour.m_ItemCurrent.CachedTransform.localPosition = new Vector3(fCurrentProgressPosX, temp.y, temp.z);
             this.uiBehaviour.m_LabelProgressCurrent.SetText(nCurrentScore.ToString());
             this.uiBehaviour.m_AnimationBonus.CachedGameObject.SetActive(false);
