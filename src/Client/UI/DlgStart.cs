@@ -278,16 +278,16 @@ namespace Client.UI
 
         private void SetCurrentLevelBonusNumber(out bool isBonusEmpty)
         {
-            Dictionary<int, int> temp = GameModeStepLimit.Singleton.GetCurrentLevelBonusNumber();
-            int changeColorNumber = 0, recoverNumber = 0, clearOneNumber = 0;
+            Dictionary<int, int> bonusNumbers = GameModeStepLimit.Singleton.GetCurrentLevelBonusNumber();
+            int changeColorNumber = 0, switchPositionNumber = 0, clearOneNumber = 0;
             // Item type ids as used by the level bonus dictionary. A missing key counts as zero of
             // that item.
-            if (temp.ContainsKey((int)EnumItemType.ItemChangeColor))
-                changeColorNumber = temp[(int)EnumItemType.ItemChangeColor];
-            if (temp.ContainsKey((int)EnumItemType.ItemClear))
-                clearOneNumber = temp[(int)EnumItemType.ItemClear];
-            if (temp.ContainsKey((int)EnumItemType.ItemSwitchPosition))
-                recoverNumber = temp[(int)EnumItemType.ItemSwitchPosition];
+            if (bonusNumbers.ContainsKey((int)EnumItemType.ItemChangeColor))
+                changeColorNumber = bonusNumbers[(int)EnumItemType.ItemChangeColor];
+            if (bonusNumbers.ContainsKey((int)EnumItemType.ItemClear))
+                clearOneNumber = bonusNumbers[(int)EnumItemType.ItemClear];
+            if (bonusNumbers.ContainsKey((int)EnumItemType.ItemSwitchPosition))
+                switchPositionNumber = bonusNumbers[(int)EnumItemType.ItemSwitchPosition];
 
             int visibleNumber = 0;
             if (changeColorNumber == 0)
@@ -306,13 +306,13 @@ namespace Client.UI
                 this.uiBehaviour.m_ItemClearOne.SetVisible(true);
                 this.uiBehaviour.m_LabelClearOneNumber.SetText("x" + clearOneNumber.ToString());
             }
-            if (recoverNumber == 0)
+            if (switchPositionNumber == 0)
                 this.uiBehaviour.m_ItemSwichPosition.SetVisible(false);
             else
             {
                 visibleNumber++;
                 this.uiBehaviour.m_ItemSwichPosition.SetVisible(true);
-                this.uiBehaviour.m_LabelSwitchPositionNumber.SetText("x" + recoverNumber.ToString());
+                this.uiBehaviour.m_LabelSwitchPositionNumber.SetText("x" + switchPositionNumber.ToString());
             }
             // The list is rebuilt from the gift container's children each time. Inactive ones stay
             // in the list and are skipped by the tween loops.
@@ -349,7 +349,7 @@ namespace Client.UI
                 }
             }
             // The gift button is hidden when all three counts are zero.
-            isBonusEmpty = changeColorNumber == 0 && clearOneNumber == 0 && recoverNumber == 0;
+            isBonusEmpty = changeColorNumber == 0 && clearOneNumber == 0 && switchPositionNumber == 0;
         }
 
         bool OnButtonGiftClick(IXUIButton iXUIButton)
